@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+
+namespace BriraVo.Communication
+{
+    /// <summary>
+    /// Encloses type information about the environment from which this module was instantiated.
+    /// </summary> 
+	/// <remarks>
+	/// NOTE: EnvInfo must be static or singleton, but if static, it must be declared in its own file!
+	/// </remarks>
+	public class EnvInfo
+	{
+		/// <summary>
+		/// Platform OS.
+		/// </summary>
+		public enum PlatformOS
+		{
+			Windows = 1,
+			WinCE = 2,
+			Linux = 3, // Linux which is not Android is not supported
+			Unix = 4,
+			OSX = 5,
+			Android = 6,
+			Other = 255
+		}
+
+		/// <summary>
+		/// Indicates whether the invoking environment is running the Mono runtime.
+		/// </summary>
+		public static readonly bool RunningMono;
+		
+        /// <summary>
+        /// The Platform on which this library is running.
+        /// </summary>
+		public static readonly PlatformOS Platform;
+
+		/// <summary>
+		/// Static initializer to determine the invoking environment.
+		/// </summary>
+		static EnvInfo()
+		{
+			// Determine whether the invoking environment is running the Mono runtime.
+			System.Type monoDetect = System.Type.GetType("Mono.Runtime");
+			// Only the Mono runtime defines the type Mono.Runtime, so a null lookup means some
+			// other runtime is in use.
+			RunningMono = (monoDetect != null);
+
+			// Determine the invoking platform OS.
+			switch (Environment.OSVersion.Platform)
+			{
+				//Operating systems of the Windows platform support the Win32 API that has been the primary interface to the Windows platform operating systems since Windows 95 / Windows NT 3.5.
+				case PlatformID.Win32S:
+				case PlatformID.Win32Windows:
+				case PlatformID.Win32NT:
+					{
+						Platform = PlatformOS.Windows;
+						break;
+					}
+				case PlatformID.WinCE:
+					{
+						Platform = PlatformOS.WinCE;
+						break;
+					}
+				// On Unix the result depends on the runtime: Mono maps to OSX here and any other
+				// runtime maps to Unix.
+				case PlatformID.Unix:
+					{
+						if (RunningMono)
+						{
+							Platform = PlatformOS.OSX;
+						}
+						else
+						{
+							Platform = PlatformOS.Unix;
+						}
+						break;
+					}
+				// Xbox is grouped with Windows.
+				case PlatformID.Xbox:
+					{
+						Platform = PlatformOS.Windows;
+						break;
+					}
+				// The MacOSX case maps the other way round from the Unix case: Mono gives Unix and
+				// any other runtime gives OSX.
+				case PlatformID.MacOSX:
+					{
+						if (RunningMono)
+						{
+							Platform = PlatformOS.Unix;
+						}
+						else
+						{
+							Platform = PlatformOS.OSX;
+						}
+						break;
+					}
+				// Value 128 is not a member of PlatformID, so it has to be cast; under Mono it
+				// maps to Unix and otherwise to Other.
+				case (PlatformID)128: //Mono Unix OS code
+					{
+						if (RunningMono)
+						{
+							Platform = PlatformOS.Unix;
+						}
+						else
+						{
+							Platform = PlatformOS.Other;
+						}
+						break;
+					}
+				// Any PlatformID not listed above, including values added later, falls through to
+				// Other.
+				default:
+					{
+						Platform = PlatformOS.Other;
+						break;
+					}
+			}
+		}
+	}
+}

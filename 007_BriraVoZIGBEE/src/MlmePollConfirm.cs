@@ -1,0 +1,74 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace BriraVo.ZIGBEE
+{
+    /// <summary>
+    /// This implements data definition and conversion for MLME-POLL.confirm.
+    /// </summary>
+    public partial class ProtocolHdlc
+    {
+        /// <summary>
+        /// Single-status reply to a poll request, produced only by decoding.
+        /// </summary>
+        [Serializable]
+        public class MlmePollConfirm  : BriraVo.Communication.ADataSet, IMacMessage
+        { 
+            [Serializable]
+            [StructLayout(LayoutKind.Sequential, Pack = 1)]
+            public class CData
+            {
+                private Byte m_status;
+
+                public Byte Status
+                {
+                    get { return m_status; }
+                    set { m_status = value; }
+                }
+            }
+
+            [Serializable]
+            [StructLayout(LayoutKind.Sequential, Pack = 1)]
+            private class Container : MacHeader
+            {
+                /// <summary>
+                /// Null until decoded, so Data is unusable on a fresh instance.
+                /// </summary>
+                internal CData Data = null;
+            }
+
+            private Container m_container;
+            public MacHeader Header
+            {
+                get { return m_container; }
+            }
+
+            public CData Data
+            {
+                get { return m_container.Data; }
+            }
+
+            public MlmePollConfirm()
+            {
+            }
+
+            public override void BytesToStruct(ref Byte[] rawData)
+            {
+                m_container = BytesToStruct<Container>(ref rawData);
+            }
+
+            public override Byte[] StructToBytes()
+            {
+                return StructToBytes<Container>(m_container);
+            }
+
+            public override string ToString()
+            {
+                // The status is shown by name through MacEnumeration.
+                return String.Format(
+                        "----------- MLME-POLL.confirm ----------- \n Status {0:X2}",
+                        MacEnumeration[Data.Status]);
+            }
+        }
+	}
+}
