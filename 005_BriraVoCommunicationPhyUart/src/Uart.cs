@@ -3,7 +3,6 @@ using System.IO.Ports;
 using System.Threading;
 using System.Collections.Generic;
 using BriraVo.Utility.Logging;
-using BriraVo.Communication.Helper;
 
 namespace BriraVo.Communication.Phy.Uart
 {

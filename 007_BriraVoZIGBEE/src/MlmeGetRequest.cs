@@ -66,7 +66,7 @@ namespace BriraVo.ZIGBEE
             public MlmeGetRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = (Byte)MacMessageId.MlmeGetReqId;
+                m_container.Opcode = (Byte)MacOpcode.MLME_GET_REQ_OPCODE;
             }
 
             public override void BytesToStruct(ref Byte[] rawData)

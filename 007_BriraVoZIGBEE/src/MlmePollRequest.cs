@@ -66,7 +66,7 @@ namespace BriraVo.ZIGBEE
             public MlmePollRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = (Byte)MacMessageId.MlmePollReqId;
+                m_container.Opcode = (Byte)MacOpcode.MLME_POLL_REQ_OPCODE;
             }
 
             /// <summary>

@@ -57,7 +57,7 @@ namespace BriraVo.ZIGBEE
             public MlmeResetRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = (Byte)MacMessageId.MlmeResetReqId;
+                m_container.Opcode = (Byte)MacOpcode.MLME_RESET_REQ_OPCODE;
             }
 
             public override void BytesToStruct(ref Byte[] rawData)

@@ -70,7 +70,7 @@ namespace BriraVo.ZIGBEE
             public MlmeRxEnableRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = (Byte)MacMessageId.MlmeRxEnableReqId;
+                m_container.Opcode = (Byte)MacOpcode.MLME_RXENABLE_REQ_OPCODE;
             }
 
             public override void BytesToStruct(ref Byte[] rawData)

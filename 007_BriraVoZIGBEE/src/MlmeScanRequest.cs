@@ -85,7 +85,7 @@ namespace BriraVo.ZIGBEE
             public MlmeScanRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = (Byte)MacMessageId.MlmeScanReqId;
+                m_container.Opcode = (Byte)MacOpcode.MLME_SCAN_REQ_OPCODE;
             }
 
             public override void BytesToStruct(ref Byte[] rawData)

@@ -69,7 +69,7 @@ namespace BriraVo.ZIGBEE
             public MlmeSetRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = (Byte)MacMessageId.MlmeSetReqId;
+                m_container.Opcode = (Byte)MacOpcode.MLME_SET_REQ_OPCODE;
             }
 
             /// <summary>

@@ -206,7 +206,7 @@ namespace BriraVo.ZIGBEE
         m_container = new Container();
         // The opcode is set here so that a newly built request is recognised as this message type
         // once it is serialised.
-        m_container.Opcode = (byte)EMacDataMessage.DataRequestOpcode;
+        m_container.Opcode = (byte)MacOpcode.MCPS_DATA_OPCODE;
       }
 
       public override void BytesToStruct(ref byte[] rawData)
@@ -506,7 +506,7 @@ namespace BriraVo.ZIGBEE
         m_container = new Container();
         // The opcode tells the module which MSDU handle the purge request refers to as soon as it
         // is serialised.
-        m_container.Opcode = (byte)EMacDataMessage.PurgeRequestOpcode; ;
+        m_container.Opcode = (byte)MacOpcode.MCPS_PURGE_REQ_OPCODE; ;
       }
 
       public override void BytesToStruct(ref byte[] rawData)
@@ -662,7 +662,7 @@ namespace BriraVo.ZIGBEE
         m_container = new Container();
         // A newly built associate request has its opcode already set; parsing received bytes
         // overwrites it.
-        m_container.Opcode = (byte)EMacDataMessage.AssociateRequestOpcode;      }
+        m_container.Opcode = (byte)MacOpcode.MLME_ASSOC_REQ_OPCODE;      }
 
       public override void BytesToStruct(ref byte[] rawData)
       {
@@ -823,7 +823,7 @@ namespace BriraVo.ZIGBEE
         m_container = new Container();
         // The response opcode is set at construction, so a response built in code is ready to
         // serialise.
-        m_container.Opcode = (byte)EMacDataMessage.AssociateResponseOpcode;
+        m_container.Opcode = (byte)MacOpcode.MLME_ASSOC_RESP_OPCODE;
       }
 
       public override void BytesToStruct(ref byte[] rawData)
@@ -981,7 +981,7 @@ namespace BriraVo.ZIGBEE
       {
         m_container = new Container();
         // The opcode is set so that a newly built request is recognised as a disassociate request.
-        m_container.Opcode = (byte)EMacDataMessage.DisassociateRequestOpcode;
+        m_container.Opcode = (byte)MacOpcode.MLME_DISASSOC_REQ_OPCODE;
       }
 
       public override void BytesToStruct(ref byte[] rawData)
@@ -1040,11 +1040,6 @@ namespace BriraVo.ZIGBEE
       public MacHeader Header
       {
         get { return m_container; }
-      }
-
-      public CData Data
-      {
-        get { return m_container.Data; }
       }
     }
     #endregion ###### MAC Commands ########

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 
 using BriraVo.Communication;
 using BriraVo.Communication.Parse.HDLC;
-using AsyncBridge;
 
 
 namespace BriraVo.ZIGBEE

@@ -1,8 +1,6 @@
 namespace BriraVo.ZIGBEE
 {
-    using BriraVo.Communication.PackageManager;
     using BriraVo.Communication;
-    using BriraVo.BASE;
     using System;
     using BriraVo.Communication.Parse.HDLC;
     using System.Runtime.InteropServices;
@@ -85,10 +83,10 @@ public partial class ProtocolHdlc : AHdlcProtocol
                 m_container = new Container();
                 // New instances default to a set request, so reading a setting needs the opcode
                 // changed before sending.
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 // The object id tells the device which MIB entry the payload targets and must
                 // match this class's value type and width.
-                m_container.ObjectId = (UInt16)MIBDeclarations.MAC_RESPONSE_WAIT_TIME;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_MAC_RESPONSE_WAIT_TIME_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -146,9 +144,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_SYNC_SYMBOL_OFFSET(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_SYNC_SYMBOL_OFFSET;
+                    (UInt16)MibEntry.MIB_MAC_SYNC_SYMBOL_OFFSET_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -204,9 +202,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_TIME_STAMP_SUPPORTED(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_TIME_STAMP_SUPPORTED;
+                    (UInt16)MibEntry.MIB_MAC_TIME_STAMP_SUPPORTED_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -261,9 +259,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_SECURITY_ENABLED(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_SECURITY_ENABLED;
+                    (UInt16)MibEntry.MIB_MAC_SECURITY_ENABLED_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -320,9 +318,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_KEY_TABLE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_KEY_TABLE;
+                    (UInt16)MibEntry.MIB_MAC_KEY_TABLE_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -381,9 +379,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_KEY_TABLE_ENTRIES(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_KEY_TABLE_ENTRIES;
+                    (UInt16)MibEntry.MIB_MAC_KEY_TABLE_ENTRIES_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -443,8 +441,8 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_DEVICE_TABLE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
-                m_container.ObjectId = (UInt16)MIBDeclarations.MAC_DEVICE_TABLE;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_MAC_DEVICE_TABLE_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -500,9 +498,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_DEVICE_TABLE_ENTRIES(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_DEVICE_TABLE_ENTRIES;
+                    (UInt16)MibEntry.MIB_MAC_DEVICE_TABLE_ENTRIES_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -558,9 +556,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_SECURITY_LEVEL_TABLE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_SECURITY_LEVEL_TABLE;
+                    (UInt16)MibEntry.MIB_MAC_SECURITY_LEVEL_TABLE_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -617,9 +615,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_SECURITY_LEVEL_TABLE_ENTRIES(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_SECURITY_LEVEL_TABLE_ENTRIES;
+                    (UInt16)MibEntry.MIB_MAC_SECURITY_LEVEL_TABLE_ENTRIES_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -676,9 +674,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_FRAME_COUNTER(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_FRAME_COUNTER;
+                    (UInt16)MibEntry.MIB_MAC_FRAME_COUNTER_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -735,9 +733,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_AUTO_REQUEST_SECURITY_LEVEL(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_AUTO_REQUEST_SECURITY_LEVEL;
+                    (UInt16)MibEntry.MIB_MAC_AUTO_REQUEST_SECURITY_LEVEL_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -792,9 +790,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_AUTO_REQUEST_KEYID_MODE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_AUTO_REQUEST_KEYID_MODE;
+                    (UInt16)MibEntry.MIB_MAC_AUTO_REQUEST_KEYID_MODE_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -851,9 +849,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_AUTO_REQUEST_KEY_SOURCE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_AUTO_REQUEST_KEY_SOURCE;
+                    (UInt16)MibEntry.MIB_MAC_AUTO_REQUEST_KEY_SOURCE_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -911,9 +909,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_AUTO_REQUEST_KEY_INDEX(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_AUTO_REQUEST_KEY_INDEX;
+                    (UInt16)MibEntry.MIB_MAC_AUTO_REQUEST_KEY_INDEX_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -970,9 +968,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_DEFAULT_KEY_SOURCE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_DEFAULT_KEY_SOURCE;
+                    (UInt16)MibEntry.MIB_MAC_DEFAULT_KEY_SOURCE_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -1029,9 +1027,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
             public MibMessage_MAC_PAN_COORD_EXTENDED_ADDRESS(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_PAN_COORD_EXTENDED_ADDRESS;
+                    (UInt16)MibEntry.MIB_MAC_PAN_COORD_EXTENDED_ADDRESS_ID;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -1088,9 +1086,9 @@ public partial class ProtocolHdlc : AHdlcProtocol
                 // Same pattern as the other messages: a new container with a set request opcode
                 // and this entry's object id.
                 m_container = new Container();
-                m_container.Opcode = (byte)OpcodeHelper.OpcodeSetRequest;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 m_container.ObjectId =
-                    (UInt16)MIBDeclarations.MAC_PAN_COORD_SHORT_ADDRESS;
+                    (UInt16)MibEntry.MIB_MAC_PAN_COORD_SHORT_ADDRESS_ID;
             }
         }
 

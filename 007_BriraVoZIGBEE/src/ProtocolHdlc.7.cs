@@ -13,21 +13,6 @@ namespace BriraVo.ZIGBEE
 
         public partial class MibMessage_MIB_FILTERDATAIND_ID : ADataSet, IMibMessage
         {
-            /// <summary>
-            /// Derived fields follow the base header fields in the packed layout, so Value is sent
-            /// directly after the MIB header bytes.
-            /// </summary>
-            [Serializable]
-            [StructLayout(LayoutKind.Sequential, Pack = 1)]
-            private class Container : MibHeader
-            {
-                internal UInt16 Value;
-                public Container()
-                    : base()
-                {
-                }
-            }
-
             public override string ToString()
             {
                 // Value is printed as four hex digits, zero-padded, matching its 16-bit size.

@@ -7,14 +7,11 @@ namespace BriraVo.ZIGBEE {
     using BriraVo.Communication.Parse.HDLC;
     using BriraVo.Communication.Phy;
     using BriraVo.Communication.Phy.Uart;
-    using BriraVo.Communication.Checksum;
-    using BriraVo.Communication.Protocol;
     using BriraVo.Equipment;
 
     using BriraVo.ZIGBEE;
 
     public partial class ProtocolHdlc : AHdlcProtocol {
-        [Serializable]
         public partial class MibMessage_MAC_PAN_COORD_SHORT_ADDRESS : ADataSet, IMibMessage {
 #pragma warning disable 0169
             /// <summary>
@@ -67,8 +64,8 @@ namespace BriraVo.ZIGBEE {
             /// </summary>
             public MibMessage_PHY_RSSI_THRESHOLD(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.PHY_RSSI_THRESHOLD;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_PHY_RSSI_THRESHOLD_ID;
 
             }
 #pragma warning disable 0169
@@ -103,8 +100,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_PHY_LQI(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.PHY_LQI;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_PHY_LQI_ID;
 
             }
 #pragma warning disable 0169
@@ -138,8 +135,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_PHY_RSSI(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.PHY_RSSI;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_PHY_RSSI_ID;
 
             }
 #pragma warning disable 0169
@@ -173,8 +170,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_MIN_LIFS_PERIOD(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MAC_MIN_LIFS_PERIOD;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_MAC_MIN_LIFS_PERIOD_ID;
 
             }
 #pragma warning disable 0169
@@ -208,8 +205,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_MIN_SIFS_PERIOD(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MAC_MIN_SIFS_PERIOD;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_MAC_MIN_SIFS_PERIOD_ID;
 
             }
 #pragma warning disable 0169
@@ -243,8 +240,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_PAN_COORDINATOR(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MAC_PAN_COORDINATOR;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_MAC_PAN_COORDINATOR_ID;
 
             }
 #pragma warning disable 0169
@@ -278,8 +275,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_ACK_HW_MODE(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MAC_ACK_HW_MODE;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_MAC_ACK_HW_MODE_ID;
 
             }
 #pragma warning disable 0169
@@ -313,8 +310,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_ACK_PEND(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MAC_ACK_PEND;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_MAC_ACK_PEND_ID;
 
             }
 #pragma warning disable 0169
@@ -352,8 +349,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_LONG_ADDRESS(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MAC_LONG_ADDRESS;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_MAC_LONG_ADDRESS_ID;
 
             }
 #pragma warning disable 0169
@@ -411,8 +408,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_SYSTEM_REVISION(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.SYSTEM_REVISION;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_SYSTEM_REVISION_ID;
 
             }
 #pragma warning disable 0169
@@ -439,6 +436,8 @@ namespace BriraVo.ZIGBEE {
             }
         }
 
+        public enum TOPLAYER { PHY, MAC }
+
         [Serializable]
         public class MibMessage_TOPLAYER : ADataSet, IMibMessage {
             private Container m_container;
@@ -451,8 +450,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_TOPLAYER(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.TOPLAYER;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_TOPLAYER_ID;
 
             }
 #pragma warning disable 0169
@@ -549,10 +548,10 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXPAYLOAD_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
                 // Presets the request as a SET on the payload object; a GET needs the opcode
                 // changed through Header before sending.
-                m_container.ObjectId = (int)OnMibIds.MIB_TXPAYLOAD_ID;
+                m_container.ObjectId = (int)MibEntry.MIB_TXPAYLOAD_ID;
 
             }
 #pragma warning disable 0169
@@ -604,8 +603,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXNPAYLOADLEN_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MIB_TXNPAYLOADLEN_ID;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_TXNPAYLOADLEN_ID;
 
             }
 #pragma warning disable 0169
@@ -649,8 +648,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXINTERVAL_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MIB_TXINTERVAL_ID;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_TXINTERVAL_ID;
 
             }
 #pragma warning disable 0169
@@ -694,8 +693,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXNUMBER_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MIB_TXNUMBER_ID;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_TXNUMBER_ID;
 
             }
 #pragma warning disable 0169
@@ -739,8 +738,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXENABLETASK_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MIB_TXENABLETASK_ID;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_TXENABLETASK_ID;
 
             }
 #pragma warning disable 0169
@@ -790,8 +789,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_FILTERDATAIND_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)OpCodeRequest.SET;
-                m_container.ObjectId = (int)OnMibIds.MIB_FILTERDATAIND_ID;
+                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (int)MibEntry.MIB_FILTERDATAIND_ID;
 
             }
 #pragma warning disable 0169

@@ -23,13 +23,13 @@ namespace BriraVo.ZIGBEE
                     // On Mono under macOS, DTR is set to 1 before RTS is raised and set back to 0
                     // afterwards, to stop asynchronous sends from hanging. Keep these steps in
                     // this order around the RTS call.
-                    if (1 == value && EnvInfo.RunningMono && EnvInfo.PlatformOS.MACOS == EnvInfo.Platform)
+                    if (1 == value && EnvInfo.RunningMono && EnvInfo.PlatformOS.OSX == EnvInfo.Platform)
                         {
                             //In OSX Mono and RTS leads the program to hang when transmitting asynchronosly. So, I tweaked the code in order to avoid this problem.
                             Dtr = 1;
                         }
                     this.Perform(new Operation("CtrlRts", value == 0));
-                    if (1 == value && EnvInfo.RunningMono && EnvInfo.PlatformOS.MACOS == EnvInfo.Platform)
+                    if (1 == value && EnvInfo.RunningMono && EnvInfo.PlatformOS.OSX == EnvInfo.Platform)
                     {
                         //In OSX Mono and RTS leads the program to hang when transmitting asynchronosly. So, I tweaked the code in order to avoid this problem.
                         Dtr = 0;

@@ -5,7 +5,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using BriraVo.Communication;
-using BriraVo.ZIGBEE.ProtocolHdlc;
+using static BriraVo.ZIGBEE.ProtocolHdlc;
 using BriraVo.Utility.Logging;
 using System.Globalization;
 

@@ -6,7 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using BriraVo.ZIGBEE;
-using BriraVo.ZIGBEE.ProtocolHdlc;
+using static BriraVo.ZIGBEE.ProtocolHdlc;
 using BriraVo.ZIGBEE.Terminal;
 using Logging;
 
