@@ -485,7 +485,7 @@ namespace ncs36510SerialPorts {
 
             try {
                 await m_zbdev.zPort.SendAsync(request, token);
-                await m_zbdev.zPort.ReceiveAsync(1000, typeof(enable32KHzTestMode), false, token);
+                await m_zbdev.zPort.ReceiveAsync(1000, typeof(enable32KHzTestModeConfirm), false, token);
             }
             catch (TimeoutException) {
                 add.log("Timeout on confirm reception");
@@ -537,7 +537,7 @@ namespace ncs36510SerialPorts {
 
             try {
                 await m_zbdev.zPort.SendAsync(request, token);
-                await m_zbdev.zPort.ReceiveAsync(1000, typeof(disable32KHzTestMode), false, token);
+                await m_zbdev.zPort.ReceiveAsync(1000, typeof(disable32KHzTestModeConfirm), false, token);
             }
             catch (TimeoutException) {
                 add.log("Timeout on confirm reception");
