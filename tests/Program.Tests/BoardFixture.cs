@@ -1,0 +1,46 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Starts the board stand-in (stubs/board) in a new directory and makes it the working
+    /// directory, where the program finds its links COM7 and COM8.
+    /// </summary>
+    public class BoardFixture : IDisposable
+    {
+        public const string MacAddress = "0123456789ABCDEF";
+        public readonly string Dir = Path.Combine(Path.GetTempPath(), "board-" + Guid.NewGuid().ToString("N"));
+        private static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/board"));
+
+        public BoardFixture()
+        {
+            Run("start.sh", Dir + " --mac-address 0x" + MacAddress + " --channel 11 --trim 1=0000001A --trim 2=00000006");
+            Environment.CurrentDirectory = Dir;
+        }
+
+        public string State(string file)
+        {
+            return File.ReadAllText(Path.Combine(Dir, file));
+        }
+
+        public void Dispose()
+        {
+            Run("stop.sh", Dir);
+        }
+
+        private static void Run(string script, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo("sh", Path.Combine(Stubs, script) + " " + arguments) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+    }
+
+    [CollectionDefinition("board")]
+    public class BoardCollection : ICollectionFixture<BoardFixture> { }
+}
