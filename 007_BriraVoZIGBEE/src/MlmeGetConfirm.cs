@@ -83,7 +83,7 @@ namespace BriraVo.ZIGBEE
                 // Throws if rawData is shorter than the fixed part.
                 System.Array.Copy(rawData, headerBytes, headerBytes.Length);
 
-                m_dataContainer = BytesToStruct<DataContainer>(ref headerBytes);
+                m_dataContainer = FixedPartToStruct<DataContainer>(headerBytes);
                 // Any bytes beyond the fixed part become the value. For example, 10 raw bytes with
                 // an 8-byte fixed part give a 2-byte value, and an exactly fixed-size frame gives
                 // an empty array.

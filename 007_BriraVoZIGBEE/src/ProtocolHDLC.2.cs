@@ -423,10 +423,10 @@ namespace BriraVo.ZIGBEE
         // MSDU.
         int MSDU_OFFSET = Marshal.SizeOf(typeof(DataContainer)) - SduLength;
         byte[] macDataContainer = new byte[MSDU_OFFSET];
-        // Only the fixed-size prefix is handed to BytesToStruct, so the marshaller never reads the
-        // variable MSDU. A frame shorter than MSDU_OFFSET makes Array.Copy throw.
+        // Only the fixed-size prefix is handed to FixedPartToStruct, which leaves the Msdu field to
+        // the lines below. A frame shorter than MSDU_OFFSET makes Array.Copy throw.
         Array.Copy(rawData, macDataContainer, macDataContainer.Length);
-        m_dataContainer = BytesToStruct<DataContainer>(ref macDataContainer);
+        m_dataContainer = FixedPartToStruct<DataContainer>(macDataContainer);
 
         // Whatever follows the fixed part is taken as the MSDU, whatever MsduLength says. A frame
         // exactly MSDU_OFFSET long gives an empty array, not null.

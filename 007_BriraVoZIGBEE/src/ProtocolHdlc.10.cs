@@ -892,9 +892,9 @@ namespace BriraVo.ZIGBEE
 				int sizeContainer = Marshal.SizeOf(typeof (DataContainer)) - SduLength;
 				byte[] r = new byte[sizeContainer];
 				System.Array.Copy(rawData, r, r.Length);
-				// Only the fixed prefix is marshalled into the container; the variable trim bytes
-				// are kept out of the struct and stored separately in TrimValue below.
-				m_dataContainer = BytesToStruct<DataContainer>(ref r);
+				// Only the fixed prefix is read into the container; the variable trim bytes are
+				// kept out of the struct and stored separately in TrimValue below.
+				m_dataContainer = FixedPartToStruct<DataContainer>(r);
 				// Example: with a fixed part of 5 bytes and a 9-byte frame, TrimValue gets the
 				// last 4 bytes.
 				Data.TrimValue = new byte[rawData.Length - r.Length];

@@ -27,7 +27,7 @@ namespace BriraVo.ZIGBEE
                 int headerLength = Marshal.SizeOf(typeof(DataContainer)) - SduLength;
                 byte[] headerBytes = new byte[headerLength];
                 Array.Copy(rawData, headerBytes, headerBytes.Length);
-                m_dataContainer = BytesToStruct<DataContainer>(ref headerBytes);
+                m_dataContainer = FixedPartToStruct<DataContainer>(headerBytes);
 
                 if (Data.ScanType == 0x00)
                 {

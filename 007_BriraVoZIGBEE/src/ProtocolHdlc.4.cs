@@ -298,14 +298,14 @@ namespace BriraVo.ZIGBEE
                 // after those bytes in rawData is the variable SDU. For example, if rawData is 12
                 // bytes longer than the fixed part, Sdu receives exactly those 12 bytes.
                 int length = Marshal.SizeOf(typeof(Container)) - SduLength;
-                // Only the fixed-size prefix is marshaled, because the marshaler cannot size the
-                // trailing byte array from the frame itself.
+                // Only the fixed-size prefix is read as a structure, because the marshaler cannot
+                // size the trailing byte array from the frame itself.
                 byte[] _rawData = new byte[length];
                 // rawData must be at least as long as the fixed part, or Array.Copy throws before
                 // anything is parsed.
                 Array.Copy(rawData, _rawData, _rawData.Length);
                 // m_container is replaced here, so Data must not be read before this line runs.
-                m_container = BytesToStruct<Container>(ref _rawData);
+                m_container = FixedPartToStruct<Container>(_rawData);
                 // The SDU length comes from the received byte count, not from the SduLength field
                 // in the frame. A frame with no trailing bytes yields an empty Sdu array rather
                 // than null.
@@ -1330,7 +1330,7 @@ namespace BriraVo.ZIGBEE
         /// <summary>
         /// A device descriptor has no MAC header. Its bytes are just the descriptor fields.
         /// </summary>
-        [Serializable]
+        [Serializable, StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class MacDeviceDescriptor : BriraVo.Communication.ADataSet
         {
             Container m_container;
@@ -1439,7 +1439,7 @@ namespace BriraVo.ZIGBEE
 
         #region MacKeyDescriptor
 
-        [Serializable]
+        [Serializable, StructLayout(LayoutKind.Sequential, Pack = 1)]
         public partial class MacKeyDescriptor : BriraVo.Communication.ADataSet
         {
             /// <summary>

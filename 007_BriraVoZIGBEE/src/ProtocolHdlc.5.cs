@@ -162,7 +162,7 @@ namespace BriraVo.ZIGBEE
         /// <summary>
         /// Security-level entry: four single-byte fields, four bytes in total on the wire.
         /// </summary>
-        [Serializable]
+        [Serializable, StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class MacSecurityLevelDescriptor : Communication.ADataSet
         {
             #region Container

@@ -285,11 +285,8 @@ public partial class ProtocolHdlc : AHdlcProtocol
         [Serializable]
         public class MibMessage_MAC_KEY_TABLE : ADataSet, IMibMessage
         {
-            /// <summary>
-            /// This Container has no StructLayout or Serializable attributes, unlike the others, so
-            /// its byte layout relies on whatever BytesToStruct and StructToBytes do with a
-            /// default-layout class holding a reference field.
-            /// </summary>
+            [Serializable]
+            [StructLayout(LayoutKind.Sequential, Pack = 1)]
             private class Container : MibHeader
             {
                 // MAC key descriptor

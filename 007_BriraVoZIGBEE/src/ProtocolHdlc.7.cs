@@ -1014,12 +1014,12 @@ namespace BriraVo.ZIGBEE
                 // The fixed part of an indication is the header, PsduLength and PpduLinkQuality.
                 // Everything after it in rawData is PSDU payload.
                 int m_DataLength = Marshal.SizeOf(typeof(DataContainer)) - ProtocolHdlc.SduLength;
-                // Only the fixed part is marshalled, so frames of any payload length can be
-                // parsed. rawData must be at least m_DataLength bytes long, or the copy below
+                // Only the fixed part is read as a structure, so frames of any payload length can
+                // be parsed. rawData must be at least m_DataLength bytes long, or the copy below
                 // throws.
                 byte[] m_rawData = new byte[m_DataLength];
                 Array.Copy(rawData, m_rawData, m_rawData.Length);
-                this.m_dataContainer = BytesToStruct<DataContainer>(ref m_rawData);
+                this.m_dataContainer = FixedPartToStruct<DataContainer>(m_rawData);
                 // The payload length comes from the frame size, not from the PsduLength byte. For
                 // example, with a 12-byte rawData and a 5-byte fixed part, Psdu gets 7 bytes
                 // whatever PsduLength says.

@@ -60,7 +60,7 @@ namespace BriraVo.ZIGBEE
                 int len = Marshal.SizeOf(typeof(PlmeGetConfirm.DataContainer)) - ProtocolHdlc.SduLength;
                 byte[] buffer = new byte[len];
                 Array.Copy(rawData, buffer, buffer.Length);
-                this.m_dataContainer = ADataSet.BytesToStruct<PlmeGetConfirm.DataContainer>(ref buffer);
+                this.m_dataContainer = FixedPartToStruct<PlmeGetConfirm.DataContainer>(buffer);
                 // The value length is whatever remains after the fixed prefix. For example, with a
                 // 7-byte frame and a 5-byte prefix, the value is 2 bytes. A frame that is exactly
                 // as long as the prefix gives an empty array. A frame shorter than the prefix

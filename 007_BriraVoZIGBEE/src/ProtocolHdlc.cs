@@ -36,6 +36,42 @@ namespace BriraVo.ZIGBEE {
                 return Marshal.SizeOf(typeof (SduData));
             }
         }
+
+        /// <summary>
+        /// Reads the fixed part of a container whose variable tail is a plain array field (left
+        /// null for the caller to fill). Mono's Marshal.PtrToStructure rejects such a field
+        /// (MarshalDirectiveException), so the fields are read one by one in declaration order as
+        /// Pack = 1 lays them out: base class first, nested classes inline, primitives
+        /// little-endian, ByValArray arrays with their SizeConst.
+        /// </summary>
+        internal static T FixedPartToStruct<T>(byte[] rawData) {
+            int offset = 0;
+            return (T)ReadFixedPart(typeof(T), rawData, ref offset);
+        }
+
+        private static object ReadFixedPart(Type type, byte[] rawData, ref int offset) {
+            object obj = Activator.CreateInstance(type, true);
+            var chain = new Stack<Type>();
+            for (Type t = type; t != typeof(object); t = t.BaseType)
+                chain.Push(t);
+            foreach (Type t in chain)
+                foreach (var field in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                                                  | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly)) {
+                    var byVal = (MarshalAsAttribute)Attribute.GetCustomAttribute(field, typeof(MarshalAsAttribute));
+                    if (field.FieldType.IsArray && byVal == null)
+                        continue; // the variable tail
+                    if (field.FieldType.IsClass && !field.FieldType.IsArray) {
+                        field.SetValue(obj, ReadFixedPart(field.FieldType, rawData, ref offset));
+                        continue;
+                    }
+                    Array values = Array.CreateInstance(field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType,
+                                                        field.FieldType.IsArray ? byVal.SizeConst : 1);
+                    Buffer.BlockCopy(rawData, offset, values, 0, Buffer.ByteLength(values));
+                    offset += Buffer.ByteLength(values);
+                    field.SetValue(obj, field.FieldType.IsArray ? values : values.GetValue(0));
+                }
+            return obj;
+        }
         #endregion
 
         /// <summary>
@@ -270,7 +306,7 @@ namespace BriraVo.ZIGBEE {
                 dataSet = new MlmeDisassociateConfirm();
                 break;
             case MacOpcode.MLME_DISASSOC_INDIC_OPCODE:
-                dataSet = new MlmeDisassociateConfirm();
+                dataSet = new MlmeDisassociateIndication();
                 break;
             case MacOpcode.MLME_GET_REQ_OPCODE:
                 dataSet = new MlmeGetConfirm();
