@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Program.Tests
@@ -17,13 +18,19 @@ namespace Program.Tests
 
         public BoardFixture()
         {
-            Run("start.sh", Dir + " --mac-address 0x" + MacAddress + " --channel 11 --trim 1=0000001A --trim 2=00000006");
+            Run("start.sh", Dir + " --mac-address 0x" + MacAddress + " --channel 11 --trim 0=" + MacAddress + " --trim 1=0000001A --trim 2=00000006 --trim 3=00000000 --trim 4=00000002");
             Environment.CurrentDirectory = Dir;
         }
 
         public string State(string file)
         {
             return File.ReadAllText(Path.Combine(Dir, file));
+        }
+
+        // The trim of that type the board holds, in hex ("-": none).
+        public string Trim(int type)
+        {
+            return State("trims.txt").Split('\n').First(line => line.StartsWith(type + " ")).Split(' ')[1];
         }
 
         public void Dispose()
