@@ -8,7 +8,7 @@ namespace NCS36510
 {
     public partial class CompleteForm : Form
     {
-        internal Ncs36510SerialPort usbPort;
+        private Ncs36510SerialPort usbPort;
         private Logger add = new Logger();
 
         public CompleteForm()
