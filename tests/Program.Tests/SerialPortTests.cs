@@ -34,6 +34,22 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ClosingTheWindowClosesBothPorts()
+        {
+            Window window = new Window(board);
+            window.Run(() =>
+            {
+                Ncs36510SerialPort port = window.Field<Ncs36510SerialPort>("usbPort");
+                Assert.NotEqual(IntPtr.Zero, window.Form.Handle);
+
+                window.Form.Close();
+
+                Assert.False(port.openMacPortCheck());
+                Assert.False(port.openPhyPortCheck());
+            });
+        }
+
+        [Fact]
         public void OpenWithoutABoardReturnsFalse()
         {
             string empty = Directory.CreateDirectory(Path.Combine(board.Dir, "empty")).FullName;

@@ -58,5 +58,15 @@ namespace NCS36510
             }
             Application.Exit();
         }
+
+        /// <summary>
+        /// Closing the window closes the ports and ends the program. A close that closeProgram's
+        /// Application.Exit makes has closed them already.
+        /// </summary>
+        private void CompleteForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (e.CloseReason != CloseReason.ApplicationExitCall)
+                closeProgram();
+        }
     }
 }

@@ -433,6 +433,7 @@ namespace NCS36510
             this.Name = "CompleteForm";
             this.Text = "NCS36510";
             this.Load += new System.EventHandler(this.CompleteForm_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.CompleteForm_FormClosed);
             this.Main.ResumeLayout(false);
             this.Main.PerformLayout();
             this.Transmit.ResumeLayout(false);
