@@ -22,6 +22,14 @@ namespace Program.Tests
             Environment.CurrentDirectory = Dir;
         }
 
+        // Sends a signal (STOP, CONT) to the board's process, the third in board.pids.
+        public void Signal(string signal)
+        {
+            string pid = State("board.pids").Split('\n')[2];
+            using (Process kill = Process.Start(new ProcessStartInfo("kill", "-" + signal + " " + pid) { UseShellExecute = false }))
+                kill.WaitForExit();
+        }
+
         public string State(string file)
         {
             return File.ReadAllText(Path.Combine(Dir, file));

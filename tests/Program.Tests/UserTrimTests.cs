@@ -57,6 +57,39 @@ namespace Program.Tests
             Assert.Equal(Enumerable.Range(0, 5).Select(board.Trim), shown);
         }
 
+        // A read that the board does not answer within 5 s leaves its field empty.
+        [Fact]
+        public void ReadTrimsFromABoardThatStopsAnsweringShowsNoEarlierValue()
+        {
+            window.Run(() =>
+            {
+                TextBox mac = window.Field<TextBox>("macAddressValueUT");
+                TextBox txTune = window.Field<TextBox>("txTuneValueUT");
+                window.Click("TuningParasTM_Click");
+                window.Pump(() => txTune.Text != "");
+                mac.Text = txTune.Text = "";
+
+                board.Signal("STOP");
+                try
+                {
+                    // The MAC address read waits 5 s; the board answers both reads after 6 s.
+                    using (new System.Threading.Timer(state => board.Signal("CONT"), null, 6000, Timeout.Infinite))
+                    {
+                        window.Click("TuningParasTM_Click");
+                        window.Pump(() => txTune.Text != "");
+                    }
+                }
+                finally
+                {
+                    board.Signal("CONT");
+                }
+
+                Assert.Equal("", mac.Text);
+                // The board's late answer to the MAC address read is no other trim's value.
+                Assert.Equal(Enumerable.Range(1, 4).Select(board.Trim), new[] { "kExtCrystalValueUT", "mExtCrystalValueUT", "rssiOffsetValueUT", "txTuneValueUT" }.Select(name => window.Field<TextBox>(name).Text));
+            });
+        }
+
         [Theory]
         [InlineData("setUserTrim_Click", "macAddressValueUT", 0, 16)]
         [InlineData("kExtCrystalSetUT_Click", "kExtCrystalValueUT", 1, 8)]

@@ -43,28 +43,29 @@ namespace NCS36510
             {
             }
             // Takes the text after "Trim Value" and one separator character. If the marker is
-            // missing, IndexOf returns -1 and the start index is 10.
-            macAddressValueUT.Text = userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
+            // missing, IndexOf returns -1 and the start index is 10. A read that got no answer
+            // leaves the field empty.
+            macAddressValueUT.Text = userTrimValue == "" ? "" : userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
             Task kExtCrystalTask = await getUserTrim("1");
             while (kExtCrystalTask.Status != TaskStatus.RanToCompletion)
             {
             }
-            kExtCrystalValueUT.Text = userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
+            kExtCrystalValueUT.Text = userTrimValue == "" ? "" : userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
             Task mExtCrystalTask = await getUserTrim("2");
             while (mExtCrystalTask.Status != TaskStatus.RanToCompletion)
             {
             }
-            mExtCrystalValueUT.Text = userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
+            mExtCrystalValueUT.Text = userTrimValue == "" ? "" : userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
             Task rssiOffsetTask = await getUserTrim("3");
             while (rssiOffsetTask.Status != TaskStatus.RanToCompletion)
             {
             }
-            rssiOffsetValueUT.Text = userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
+            rssiOffsetValueUT.Text = userTrimValue == "" ? "" : userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
             Task txTuneTask = await getUserTrim("4");
             while (txTuneTask.Status != TaskStatus.RanToCompletion)
             {
             }
-            txTuneValueUT.Text = userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
+            txTuneValueUT.Text = userTrimValue == "" ? "" : userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 1);
         }
 
         /// <summary>
@@ -102,18 +103,23 @@ namespace NCS36510
                 {
                     await usbPort.m_zbdev.zPort.SendAsync(getUserTrim, token);
                     // Accepts either the request type or the confirm type as the response, waiting
-                    // up to 5000 ms.
-                    ADataSet response = await usbPort.m_zbdev.zPort.ReceiveAnyAsync(5000, new Type[2] { type, typeof(BriraVo.ZIGBEE.ProtocolHdlc.getUserTrimConfirm) }, false, token);
+                    // up to 5000 ms. A late confirm of an earlier read, for another trim type, is
+                    // skipped.
+                    ADataSet response;
+                    do
+                        response = await usbPort.m_zbdev.zPort.ReceiveAnyAsync(5000, new Type[2] { type, typeof(BriraVo.ZIGBEE.ProtocolHdlc.getUserTrimConfirm) }, false, token);
+                    while (response is BriraVo.ZIGBEE.ProtocolHdlc.getUserTrimConfirm confirm && confirm.Data.trimType != trimType);
                     // Removes the "0x" prefixes and dashes so the value reads as one run of hex
                     // digits.
                     userTrimValue = response.ToString().Replace("0x", "");
                     userTrimValue = userTrimValue.ToString().Replace("-", "");
                 }
-                catch (TimeoutException)
+                catch (Exception e)
                 {
-                    // On timeout userTrimValue is left unchanged, so the field shows the last
-                    // value read.
-                    @add.log("Timeout on getUserTrim");
+                    // On a timeout or a port error userTrimValue is emptied, so no field shows an
+                    // earlier value, and the inner task still runs to completion.
+                    userTrimValue = "";
+                    @add.log(e);
                 }
             });
             return await result;

@@ -65,14 +65,13 @@ namespace NCS36510
             try
             {
                 await usbPort.m_zbdev.zPort.SendAsync(fibWriteRequest, cancelSource);
-                // Only the confirm type is awaited, within 1000 ms. Timeout and cancellation are
-                // swallowed silently, so a FIB write that gets no confirm returns just like a
-                // successful one.
+                // Only the confirm type is awaited, within 1000 ms. A timeout is logged;
+                // cancellation is swallowed silently.
                 await usbPort.m_zbdev.zPort.ReceiveAsync(1000, typeof(FlashFibWriteConfirm), false, cancelSource);
             }
             catch (TimeoutException e)
             {
-
+                @add.log("Timeout on setFibCommand");
             }
             catch (OperationCanceledException e)
             {
@@ -244,11 +243,12 @@ namespace NCS36510
 
                             await this.setValueIncrement(3);
                             ADataSet confrimWrite = await this.FlashWritePacket(theFileStream, bufferSize, cancelSource);
-                            // Unlike the full page loop, an error reply here only drops RTS and
-                            // does not stop the remaining packets from being sent.
+                            // As in the full page loop, an error reply drops RTS and ends the
+                            // flashing.
                             if (confrimWrite.GetType() == typeof(FlashErrorMessage))
                             {
                                 usbPort.m_zbdev.zPort.Rts = 0;
+                                throw new Exception();
                             }
 
                             read = read + bufferSize;
@@ -262,6 +262,7 @@ namespace NCS36510
                             if (confrimWrite.GetType() == typeof(FlashErrorMessage))
                             {
                                 usbPort.m_zbdev.zPort.Rts = 0;
+                                throw new Exception();
                             }
                             if (confrimWrite.GetType() == typeof(FlashWriteConfirmSuccess))
                                 usbPort.m_zbdev.zPort.Rts = 0;

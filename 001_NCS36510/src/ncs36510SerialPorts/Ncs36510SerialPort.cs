@@ -579,6 +579,7 @@ namespace ncs36510SerialPorts {
                 }
                 catch {
                     add.log("ERROR: illegal value entered.");
+                    return;
                 }
             }
 
@@ -619,6 +620,7 @@ namespace ncs36510SerialPorts {
                 }
                 catch {
                     add.log("ERROR: illegal value entered.");
+                    return;
                 }
             }
 
