@@ -62,11 +62,11 @@ namespace BriraVo.Communication
 						Platform = PlatformOS.WinCE;
 						break;
 					}
-				// On Unix the result depends on the runtime: Mono maps to OSX here and any other
-				// runtime maps to Unix.
+				// Mono reports Unix on macOS as well, so under Mono only a host with macOS's
+				// /System/Library/CoreServices maps to OSX; any other Unix host maps to Unix.
 				case PlatformID.Unix:
 					{
-						if (RunningMono)
+						if (RunningMono && System.IO.Directory.Exists("/System/Library/CoreServices"))
 						{
 							Platform = PlatformOS.OSX;
 						}
@@ -82,13 +82,12 @@ namespace BriraVo.Communication
 						Platform = PlatformOS.Windows;
 						break;
 					}
-				// The MacOSX case maps the other way round from the Unix case: Mono gives Unix and
-				// any other runtime gives OSX.
+				// The MacOSX platform id is macOS under any runtime.
 				case PlatformID.MacOSX:
 					{
 						if (RunningMono)
 						{
-							Platform = PlatformOS.Unix;
+							Platform = PlatformOS.OSX;
 						}
 						else
 						{

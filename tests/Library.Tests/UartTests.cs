@@ -107,5 +107,14 @@ namespace Library.Tests
                 Assert.Equal(!(bool)operand, name == "CtrlRts" ? uart.m_port.RtsEnable : uart.m_port.DtrEnable);
             Assert.True(uart.Close());
         }
+
+        // Mono reports Unix on Linux and on macOS alike; this Linux host is Unix, not OSX (whose
+        // DTR step ZIGBEEPort.Rts takes).
+        [Fact]
+        public void PlatformOfThisLinuxHostIsUnix()
+        {
+            Assert.True(System.IO.File.Exists("/proc/version"), "a Linux host");
+            Assert.Equal(EnvInfo.PlatformOS.Unix, EnvInfo.Platform);
+        }
     }
 }
