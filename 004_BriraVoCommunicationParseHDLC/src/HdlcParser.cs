@@ -223,10 +223,11 @@ namespace BriraVo.Communication.Parse.HDLC
             if (item != null)
             {
                 ushort crc = 0xFFFF;
-                byte[] frame = new byte[1024];
+                byte[] payload = item.StructToBytes();
+                // Room for every payload and CRC byte escaped, and both flags.
+                byte[] frame = new byte[2 * payload.Length + 6];
                 frame[0] = cHDLC_Flag;
                 uint curLength = 1;
-                byte[] payload = item.StructToBytes();
                 foreach (byte b in payload)
                 {
                     HdlcCrc(b, ref crc);
