@@ -35,7 +35,7 @@ namespace BriraVo.ZIGBEE
                     Array.Copy(rawData, headerBytes.Length, Data.ResultListBytes, 0, 2 * Data.ResultListSize);
                 }
 
-                if (Data.ScanType == 0x01)
+                if (Data.ScanType == 0x01 || Data.ScanType == 0x02)
                 {
                     if (Data.ResultListSize > 0)
                     {
@@ -88,7 +88,7 @@ namespace BriraVo.ZIGBEE
                     return rawData;
                 }
 
-                if (Data.Status == 0x00)
+                if (Data.Status == 0x00 && Data.ResultListPanDesc != null)
                 {
                     rawData = new byte[headerLength + Data.ResultListPanDesc.Length];
                     return rawData;

@@ -863,9 +863,7 @@ public partial class ProtocolHdlc : AHdlcProtocol
 
             public override string ToString()
             {
-                // The label repeats the KEYID_MODE text, so logs cannot tell the two settings
-                // apart by label alone.
-                return string.Format("AutoRequestKeyIdMode: 0x{0:X16}",
+                return string.Format("AutoRequestKeySource: 0x{0:X16}",
                     Value);
             }
         }

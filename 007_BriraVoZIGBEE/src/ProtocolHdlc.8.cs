@@ -419,9 +419,9 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                // The X2 specifier is applied to the looked-up PhyEnumeration entry and not to the
-                // raw status. An unknown status fails in the lookup before formatting happens.
-                return string.Format("PLME-SET-TRX-STATE.confirm, status 0x{0:X2}", ProtocolHdlc.PhyEnumeration[this.Data.Status]);
+                // The status is shown by its PhyEnumeration name. An unknown status fails in the
+                // lookup before formatting happens.
+                return string.Format("PLME-SET-TRX-STATE.confirm, status {0}", ProtocolHdlc.PhyEnumeration[this.Data.Status]);
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]

@@ -219,6 +219,19 @@ namespace Zigbee.Tests
                 "03 00 0D  00 01 00 00 00 00 00 01  02 00 34 12 01 00 00 00 00 00 00 00 0B 00 FF 4F 01 C8" +
                 string.Concat(Enumerable.Repeat(" 00", 22)),
                 typeof(MlmeScanConfirm), "0 1 1 1234 1 11 C8" };
+            // MlmeScanConfirm, passive: the same PAN descriptor.
+            yield return new object[] {
+                "03 00 0D  00 02 00 00 00 00 00 01  02 00 34 12 01 00 00 00 00 00 00 00 0B 00 FF 4F 01 C8" +
+                string.Concat(Enumerable.Repeat(" 00", 22)),
+                typeof(MlmeScanConfirm), "0 2 1 1234 1 11 C8" };
+        }
+
+        // A successful orphan scan has no result list: it encodes its fixed part.
+        [Fact]
+        public void OrphanScanConfirmEncodesItsFixedPart()
+        {
+            byte[] bytes = Hex.Bytes("03 00 0D  00 03 00 00 00 00 00 00");
+            Assert.Equal(bytes.Length, Protocol.AllocateAndMapToDataSet(bytes[0], bytes).StructToBytes().Length);
         }
 
         [Theory, MemberData(nameof(TailReplies))]
