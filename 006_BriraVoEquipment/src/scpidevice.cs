@@ -83,14 +83,15 @@ namespace BriraVo.Equipment
             GetId();
 
             // Both lists are compared against upper-cased identity strings, so entries in the
-            // model and vendor lists must be stored in upper case. On a mismatch the port stays
-            // open and false is returned.
+            // model and vendor lists must be stored in upper case. On a mismatch the port is
+            // closed and false is returned.
             if (m_drivermodels.Contains(m_info.Model.ToUpper()) &&
                 m_port.Vendors.Contains(m_info.Vendor.ToUpper()))
             {
                 Reset();
                 return true;
             }
+            Close();
             return false;
         }
 
