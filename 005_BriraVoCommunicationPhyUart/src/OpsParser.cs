@@ -26,11 +26,12 @@ namespace BriraVo.Communication.Phy.Uart
 
         public override bool ParseOperation(Operation operation)
         {
-            // Boolean operands are passed to m_onOperationCallback and its result is returned. Any
-            // other operand throws.
+            // Boolean operands are passed to m_onOperationCallback and its result is returned;
+            // false when no callback is set. Any other operand throws.
             if (operation.Operand is Boolean)
             {
-                return m_onOperationCallback(operation);
+                dCallOnOperation callback = m_onOperationCallback;
+                return callback != null && callback(operation);
             }
             else
                 throw new NotImplementedException("Uart Operations parser only supports boolean operands.");
