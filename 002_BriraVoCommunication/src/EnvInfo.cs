@@ -85,14 +85,7 @@ namespace BriraVo.Communication
 				// The MacOSX platform id is macOS under any runtime.
 				case PlatformID.MacOSX:
 					{
-						if (RunningMono)
-						{
-							Platform = PlatformOS.OSX;
-						}
-						else
-						{
-							Platform = PlatformOS.OSX;
-						}
+						Platform = PlatformOS.OSX;
 						break;
 					}
 				// Value 128 is not a member of PlatformID, so it has to be cast; under Mono it
