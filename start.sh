@@ -1,5 +1,5 @@
 #!/bin/sh
-# ./start.sh: builds the program (001_NCS36510) and runs it under Mono against the board stand-in.
+# ./start.sh: builds the program (NCS36510) and runs it under Mono against the board stand-in.
 #
 # Usage: ./start.sh [board options...]
 #   Board options go to stubs/board/board.py after these defaults (a later option wins, a later
@@ -9,9 +9,9 @@
 #   Environment: RUN_DIR (default ./run: the program's working directory, the links COM7/COM8 and
 #   the board's state files), SKIP_BUILD=1 (use the shim and exe already built).
 # Steps: gcc stubs/ptyshim -> stubs/ptyshim/bin/libptyshim.so; dotnet build of
-# 001_NCS36510/NCS36510.csproj; stubs/board/start.sh RUN_DIR; Xvfb :99 when DISPLAY is unset
+# NCS36510/NCS36510.csproj; stubs/board/start.sh RUN_DIR; Xvfb :99 when DISPLAY is unset
 # (an Xvfb already serving :99 is used as it is); then, in RUN_DIR,
-#   LD_PRELOAD=stubs/ptyshim/bin/libptyshim.so MONO_IOMAP=all mono 001_NCS36510/bin/Debug/net48/NCS36510.exe
+#   LD_PRELOAD=stubs/ptyshim/bin/libptyshim.so MONO_IOMAP=all mono NCS36510/bin/Debug/net48/NCS36510.exe
 # When the program ends (or on INT/TERM, which also end it) the board, and an Xvfb started
 # here, are stopped.
 # Exit status: the program's.
@@ -20,12 +20,12 @@ root=$(cd "$(dirname "$0")" && pwd)
 run=${RUN_DIR:-$root/run}
 shim_dir=$root/stubs/ptyshim/bin
 shim=$shim_dir/libptyshim.so
-exe=$root/001_NCS36510/bin/Debug/net48/NCS36510.exe
+exe=$root/NCS36510/bin/Debug/net48/NCS36510.exe
 
 if [ "${SKIP_BUILD:-0}" != 1 ]; then
     mkdir -p "$shim_dir"
     gcc -shared -fPIC -o "$shim" "$root/stubs/ptyshim/ptyshim.c" -ldl
-    dotnet build "$root/001_NCS36510/NCS36510.csproj"
+    dotnet build "$root/NCS36510/NCS36510.csproj"
 fi
 for f in "$shim" "$exe"; do
     [ -f "$f" ] || { echo "start.sh: missing $f (build it, or run without SKIP_BUILD=1)" >&2; exit 1; }

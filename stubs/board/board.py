@@ -6,10 +6,10 @@ two socat pseudo-terminal pairs; the program opens COM7 (MAC link) and COM8 (PHY
 process holds the other ends (--mac, --phy).
 
 MAC link: HDLC frames as BriraVo.Communication.Parse.HDLC.HdlcParser makes and checks them
-  (004_BriraVoCommunicationParseHDLC/src/HdlcParser.cs, ParseToSend / ParseReceived):
+  (BriraVo.Communication.Parse.HDLC/src/HdlcParser.cs, ParseToSend / ParseReceived):
   0x7E, payload and CRC escaped (0x7E and 0x7D become 0x7D, byte ^ 0x20), 0x7E. The CRC is
   HdlcParser.HdlcCrc over the unescaped payload from 0xFFFF, sent low byte first. The payload
-  is address, control (0), opcode, data: the marshalled message classes of 007_BriraVoZIGBEE
+  is address, control (0), opcode, data: the marshalled message classes of BriraVo.ZIGBEE
   (sequential, Pack = 1, little-endian; an empty nested CData class marshals as one 0x00 byte).
   Replies are laid out so that ProtocolHdlc.AllocateAndMapToDataSet maps them to the confirm
   class the program waits for, and are built from the state below, never canned:
