@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Equipment.Tests
 {
-    // L6: DevicePort's driver checks, the range and probe structs; L7: the oscilloscope channel.
+    // DevicePort's driver checks, the range and probe structs; the oscilloscope channel.
     public class EquipmentTests
     {
         private class UartPort : ScpiDevice.ScpiPort

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Equipment.Tests
 {
-    // L6: ScpiDevice.Open (identify, check, reset) against the instrument stand-in
+    // ScpiDevice.Open (identify, check, reset) against the instrument stand-in
     // (stubs/instrument) on a pty; run under LD_PRELOAD=stubs/ptyshim/bin/libptyshim.so.
     public class ScpiDeviceTests
     {

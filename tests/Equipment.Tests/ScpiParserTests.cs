@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Equipment.Tests
 {
-    // L6: SCPI framing of received chunks and of messages to send.
+    // SCPI framing of received chunks and of messages to send.
     public class ScpiParserTests
     {
         [Theory]

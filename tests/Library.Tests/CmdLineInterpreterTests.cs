@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Library.Tests
 {
-    // L8: the command-line interpreter.
+    // The command-line interpreter.
     public class CmdLineInterpreterTests
     {
         private readonly List<string> unknown = new List<string>();

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Library.Tests
 {
-    // L2: DirectPort, ParsedPort and the byte parsers over two Uarts on a socat pty pair
+    // DirectPort, ParsedPort and the byte parsers over two Uarts on a socat pty pair
     // (run with the ptyshim preloaded).
     public class ParserPortTests : IDisposable
     {

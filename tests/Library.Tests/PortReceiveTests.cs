@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Library.Tests
 {
-    // L1: a port's receive calls through its TimedBlockingQueue.
+    // A port's receive calls through its TimedBlockingQueue.
     public class PortReceiveTests
     {
         private class QueuePort : DirectPort<object> { }

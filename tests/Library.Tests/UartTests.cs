@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Library.Tests
 {
-    // L4: the serial driver Uart over a socat pty pair (run with the ptyshim preloaded).
+    // The serial driver Uart over a socat pty pair (run with the ptyshim preloaded).
     public class UartTests : IDisposable
     {
         private readonly PtyPair pty = new PtyPair();

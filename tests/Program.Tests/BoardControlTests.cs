@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    // P8: the board-control calls of Ncs36510SerialPort.
+    // The board-control calls of Ncs36510SerialPort.
     [Collection("board")]
     public class BoardControlTests : IDisposable
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    // P2 and P3: flashing a .bin file at a base address and writing the FIB from the form.
+    // Flashing a .bin file at a base address and writing the FIB from the form.
     [Collection("board")]
     public class FlashTests : IDisposable
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    // P1: finding the board on its two links and reading its MAC address.
+    // Finding the board on its two links and reading its MAC address.
     [Collection("board")]
     public class SerialPortTests
     {

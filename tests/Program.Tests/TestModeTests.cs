@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    // P7: the oscillator test mode on the form's test-mode tab.
+    // The oscillator test mode on the form's test-mode tab.
     [Collection("board")]
     public class TestModeTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Program.Tests
 {
-    // P4, P5 and P6: reading, writing and automatically setting the user trims from the user-trim tab.
+    // Reading, writing and automatically setting the user trims from the user-trim tab.
     [Collection("board")]
     public class UserTrimTests
     {

@@ -12,7 +12,7 @@ using static BriraVo.ZIGBEE.ProtocolHdlc;
 
 namespace Zigbee.Tests
 {
-    // L5: Device and ZIGBEEPort's async calls against the board stand-in (stubs/board) on its MAC link.
+    // Device and ZIGBEEPort's async calls against the board stand-in (stubs/board) on its MAC link.
     // Needs the pty shim preloaded (tests/run.sh does it).
     public class DevicePortTests : IDisposable
     {

@@ -11,7 +11,7 @@ using static BriraVo.ZIGBEE.ProtocolHdlc;
 
 namespace Zigbee.Tests
 {
-    // L3: HDLC framing (escape, CRC, frame timeout) through HdlcParser with the board's protocol.
+    // HDLC framing (escape, CRC, frame timeout) through HdlcParser with the board's protocol.
     public class HdlcFramingTests
     {
         // MIB set of the MAC long address 0x1E5544337D22117E: payload 01 00 01 FF 30 7E 11 22 7D 33 44 55 1E.

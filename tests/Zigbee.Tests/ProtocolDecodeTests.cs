@@ -9,7 +9,7 @@ using static BriraVo.ZIGBEE.ProtocolHdlc;
 
 namespace Zigbee.Tests
 {
-    // L5 / issue 7: every branch of ProtocolHdlc's decoders, with a well-formed payload of its message.
+    // Every branch of ProtocolHdlc's decoders, with a well-formed payload of its message.
     public class ProtocolDecodeTests
     {
         private static readonly ProtocolHdlc Protocol = new ProtocolHdlc();

@@ -9,7 +9,7 @@ using static BriraVo.ZIGBEE.ProtocolHdlc;
 
 namespace Zigbee.Tests
 {
-    // L5 / issue 7: every request class encodes (StructToBytes, what HdlcParser.ParseToSend sends).
+    // Every request class encodes (StructToBytes, what HdlcParser.ParseToSend sends).
     public class ProtocolEncodeTests
     {
         private static readonly byte[] Tail = { 0xA1, 0xA2, 0xA3, 0xA4 };
