@@ -227,7 +227,7 @@ namespace BriraVo.Communication
         virtual public TMsg Receive(CancellationToken token)
         {
             // A timeout of -1 means wait with no limit, so only the token can end this wait.
-            return m_messageQueue.Dequeue(-1, token);
+            return m_messageQueue.Dequeue(Timeout.Infinite, token);
         }
         /// <summary>
         /// Receives a message.
@@ -251,7 +251,7 @@ namespace BriraVo.Communication
         {
             // A timeout of -1 means wait with no limit; a false result with item set to default is
             // the only other outcome.
-            return m_messageQueue.TryDequeue(out item, -1, token);
+            return m_messageQueue.TryDequeue(out item, Timeout.Infinite, token);
         }
         /// <summary>
         /// Tries to receive a message.
@@ -326,7 +326,7 @@ namespace BriraVo.Communication
             // This waits with no limit for the first message of type tItem or a subtype;
             // bKeepPrecedingItems decides whether the messages skipped before it stay in the
             // queue.
-            return m_messageQueue.Dequeue(-1, tItem, bKeepPrecedingItems, token);
+            return m_messageQueue.Dequeue(Timeout.Infinite, tItem, bKeepPrecedingItems, token);
         }
         /// <summary>
         /// Receives a message of request type.
@@ -352,7 +352,7 @@ namespace BriraVo.Communication
         /// </returns>
         virtual public bool TryReceive(out TMsg item, Type tItem, bool bKeepPrecedingItems, CancellationToken token)
         {
-            return m_messageQueue.TryDequeue(out item, -1, tItem, bKeepPrecedingItems, token);
+            return m_messageQueue.TryDequeue(out item, Timeout.Infinite, tItem, bKeepPrecedingItems, token);
         }
         /// <summary>
         /// Tries to receive a message of request type.

@@ -309,7 +309,7 @@ namespace BriraVo.Communication
         virtual public TOutMsg Receive(CancellationToken token)
         {
             // A timeout of -1 means wait with no limit, so only the token can end this wait.
-            return m_messageQueue.Dequeue(-1, token);
+            return m_messageQueue.Dequeue(Timeout.Infinite, token);
         }
         /// <summary>
         /// Receives a message.
@@ -331,7 +331,7 @@ namespace BriraVo.Communication
         /// </returns>
         virtual public bool TryReceive(out TOutMsg item, CancellationToken token)
         {
-            return m_messageQueue.TryDequeue(out item, -1, token);
+            return m_messageQueue.TryDequeue(out item, Timeout.Infinite, token);
         }
         /// <summary>
         /// Tries to receive a message.
@@ -406,7 +406,7 @@ namespace BriraVo.Communication
             // This waits with no limit for the first message of type tItem or a subtype;
             // bKeepPrecedingItems decides whether the messages skipped before it stay in the
             // queue.
-            return m_messageQueue.Dequeue(-1, tItem, bKeepPrecedingItems, token);
+            return m_messageQueue.Dequeue(Timeout.Infinite, tItem, bKeepPrecedingItems, token);
         }
         /// <summary>
         /// Receives a message of request type.
@@ -432,7 +432,7 @@ namespace BriraVo.Communication
         /// </returns>
         virtual public bool TryReceive(out TOutMsg item, Type tItem, bool bKeepPrecedingItems, CancellationToken token)
         {
-            return m_messageQueue.TryDequeue(out item, -1, tItem, bKeepPrecedingItems, token);
+            return m_messageQueue.TryDequeue(out item, Timeout.Infinite, tItem, bKeepPrecedingItems, token);
         }
         /// <summary>
         /// Tries to receive a message of request type.
