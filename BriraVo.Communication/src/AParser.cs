@@ -1,4 +1,3 @@
-using System;
 using BriraVo.Utility.Logging;
 
 namespace BriraVo.Communication

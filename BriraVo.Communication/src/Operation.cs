@@ -1,5 +1,3 @@
-using BriraVo.Utility.Logging;
-
 namespace BriraVo.Communication
 {
     /// <summary>

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Collections.Generic;
 using BriraVo.Utility.Logging;
 using BriraVo.Utility.Threading;
-using Debug = System.Diagnostics.Debug;
 
 namespace BriraVo.Communication
 {
