@@ -40,10 +40,9 @@ namespace BriraVo.Communication
 		static EnvInfo()
 		{
 			// Determine whether the invoking environment is running the Mono runtime.
-			System.Type monoDetect = System.Type.GetType("Mono.Runtime");
 			// Only the Mono runtime defines the type Mono.Runtime, so a null lookup means some
 			// other runtime is in use.
-			RunningMono = (monoDetect != null);
+			RunningMono = (Type.GetType("Mono.Runtime") != null);
 
 			// Determine the invoking platform OS.
 			switch (Environment.OSVersion.Platform)
