@@ -104,10 +104,10 @@ namespace BriraVo.Communication
         //  can be retrieved.
         TOutMsg Receive();
 
-        //  Inputs output if an item can be retrieved without waiting
+        //  Outputs if an item could be retrieved, waiting without time limit
         bool TryReceive(out TOutMsg item, CancellationToken token);
 
-        //  Inputs output if an item can be retrieved without waiting
+        //  Outputs if an item could be retrieved, waiting without time limit
         bool TryReceive(out TOutMsg item);
 
         //  Wait up to <timeout> ms to get an item out of the queue.
