@@ -134,7 +134,7 @@ namespace BriraVo.Communication.Parse.HDLC
                             if (b == cHDLC_Flag)
                             {
                                 //Calculate crc, and compare to packet.
-                                ushort crc = 0xFFFF;
+                                ushort crc = cHDLC_CrcInit;
 
                                 for (uint i = 0; i < m_dataCounter - 2; i++)
                                 {
@@ -222,7 +222,7 @@ namespace BriraVo.Communication.Parse.HDLC
             }
             if (item != null)
             {
-                ushort crc = 0xFFFF;
+                ushort crc = cHDLC_CrcInit;
                 byte[] payload = item.StructToBytes();
                 // Room for every payload and CRC byte escaped, and both flags.
                 byte[] frame = new byte[2 * payload.Length + 6];
