@@ -149,7 +149,7 @@ namespace BriraVo.Communication.Parse.HDLC
                                     {
                                         //Finished frame; invoke callback function.
                                         dCallOnReceive<ADataSet> callback = m_onReceiveCallback;
-                                        ADataSet item = ((AHdlcProtocol)this.m_protocol).AllocateAndMapToDataSet(m_address, ResizeArray(m_payload, (int)m_dataCounter - 2) as byte[]);
+                                        ADataSet item = ((AHdlcProtocol)this.m_protocol).AllocateAndMapToDataSet(m_address, ResizeArray(m_payload, m_dataCounter - 2) as byte[]);
                                         Log(String.Format("Converted received bytes to {0}; passing from parser to application.", item.ToString()), Utility.Logging.Detail.High);
                                         if (callback != null) 
                                                 callback(item);

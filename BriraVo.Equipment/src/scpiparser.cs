@@ -100,8 +100,8 @@ namespace BriraVo.Equipment
             // default code page would make this fail.
             byte[] b = new byte[s.Length + 2];
             Array.Copy(Encoding.Default.GetBytes(s), b, s.Length);
-            b[b.Length - 2] = (byte)13;
-            b[b.Length - 1] = (byte)10;
+            b[b.Length - 2] = 13;
+            b[b.Length - 1] = 10;
 
             if (m_onSendCallback == null)
                 throw new Exception("Failed to send because no send callback is attached to parser");
