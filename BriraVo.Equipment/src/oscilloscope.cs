@@ -49,7 +49,7 @@ namespace BriraVo.Equipment
             /// example "1,2,,3" gives {1,2}, and a trailing comma is dropped. A non-numeric entry
             /// throws.
             /// </summary>
-            protected double[] ParseCSSTring(string datastring)
+            protected double[] ParseCSString(string datastring)
             {
                 string[] arr = datastring.Split(',');
                 double[] dd = new double[arr.Length];

@@ -34,7 +34,7 @@ class Program
                 get
                 {
                     SendCommand(":WAVeform:SOURce CHANnel" + m_index);
-                    return ParseCSSTring(SendCommand(":WAVeform:DATA?"));
+                    return ParseCSString(SendCommand(":WAVeform:DATA?"));
                 }
             }
         }

@@ -27,7 +27,7 @@ namespace Equipment.Tests
         private class TestChannel : Oscilloscope.Channel
         {
             public TestChannel(SendCommandDelegate scdel) : base(scdel, 2) { }
-            public double[] Parse(string data) { return ParseCSSTring(data); }
+            public double[] Parse(string data) { return ParseCSString(data); }
         }
 
         [Fact]
