@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BriraVo.Utility;
 using BriraVo.Utility.Logging;
 using BriraVo.Communication;
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Globalization;
-using BriraVo.Communication;
-using BriraVo.Utility.Logging;
 
 namespace BriraVo.Equipment
 {
