@@ -138,7 +138,7 @@ namespace BriraVo.ZIGBEE
 		//1. Power up - command + address for flash####
 
 		[Serializable]
-		public class FlasPowerUpRequest : ADataSet, IFlashMessage
+		public class FlashPowerUpRequest : ADataSet, IFlashMessage
 		{
 			[Serializable]
 			[StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -173,7 +173,7 @@ namespace BriraVo.ZIGBEE
 				get { return m_container.Data; }
 			}
 
-			public FlasPowerUpRequest()
+			public FlashPowerUpRequest()
 			{
 				m_container = new Container();
 				// The opcode is set only by this constructor. BytesToStruct replaces the whole
@@ -207,7 +207,7 @@ namespace BriraVo.ZIGBEE
 		//2. Power Up Confirm
 
 		[Serializable]
-		public class FlasPowerUpConfirm : ADataSet, IFlashMessage
+		public class FlashPowerUpConfirm : ADataSet, IFlashMessage
 		{
 			[Serializable]
 			[StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -257,7 +257,7 @@ namespace BriraVo.ZIGBEE
 		//3. Power down
 
 		[Serializable]
-		public class FlasPowerDownRequest : ADataSet, IFlashMessage
+		public class FlashPowerDownRequest : ADataSet, IFlashMessage
 		{
 			[Serializable]
 			[StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -292,7 +292,7 @@ namespace BriraVo.ZIGBEE
 				get { return m_container.Data; }
 			}
 
-			public FlasPowerDownRequest()
+			public FlashPowerDownRequest()
 			{
 				m_container = new Container();
 				m_container.Opcode = (byte) FlashOpCode.FLASH_POWER_DOWN_REQUEST_CODE;
@@ -321,7 +321,7 @@ namespace BriraVo.ZIGBEE
 		//4. Power down Confirm
 
 		[Serializable]
-		public class FlasPowerDownConfirm : ADataSet, IFlashMessage
+		public class FlashPowerDownConfirm : ADataSet, IFlashMessage
 		{
 			[Serializable]
 			[StructLayout(LayoutKind.Sequential, Pack = 1)]

@@ -492,12 +492,12 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlasPageEraseRequest : Communication.ADataSet, IFlashMessage
+        public class FlashPageEraseRequest : Communication.ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
-            public FlasPageEraseRequest()
+            public FlashPageEraseRequest()
             {
                 m_container = new Container();
                 m_container.Opcode = 0x06;
@@ -602,12 +602,12 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlasMassEraseRequest : Communication.ADataSet, IFlashMessage
+        public class FlashMassEraseRequest : Communication.ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
-            public FlasMassEraseRequest()
+            public FlashMassEraseRequest()
             {
                 m_container = new Container();
                 m_container.Opcode = 0x08;
@@ -712,12 +712,12 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlasCancelRequest : Communication.ADataSet, IFlashMessage
+        public class FlashCancelRequest : Communication.ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
-            public FlasCancelRequest()
+            public FlashCancelRequest()
             {
                 m_container = new Container();
                 m_container.Opcode = 0x07;
@@ -810,12 +810,12 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlasBootRequest : Communication.ADataSet, IFlashMessage
+        public class FlashBootRequest : Communication.ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
-            public FlasBootRequest()
+            public FlashBootRequest()
             {
                 m_container = new Container();
                 m_container.Opcode = 0x05;

@@ -624,13 +624,13 @@ namespace BriraVo.ZIGBEE {
             }
             case FlashOpCode.FLASH_POWER_UP_REQUEST_CODE:
             {
-                dataSet = new FlasPowerUpConfirm();
+                dataSet = new FlashPowerUpConfirm();
                 break;
             }
             
             case FlashOpCode.FLASH_POWER_DOWN_REQUEST_CODE:
             {
-                dataSet = new FlasPowerDownConfirm();
+                dataSet = new FlashPowerDownConfirm();
                 break;
             }
             

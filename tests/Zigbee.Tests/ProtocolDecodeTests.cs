@@ -97,8 +97,8 @@ namespace Zigbee.Tests
             yield return Row(A, FlashOpCode.FLASH_PAGE_ERASE_REQUEST_CODE, typeof(FlashPageEraseConfirm), 4);
             yield return Row(A, FlashOpCode.FLASH_CANCEL_REQUEST_CODE, typeof(FlashCancelConfirm), 4);
             yield return Row(A, FlashOpCode.FLASH_MASS_ERASE_REQUEST_CODE, typeof(FlashMassEraseConfirm), 4);
-            yield return Row(A, FlashOpCode.FLASH_POWER_UP_REQUEST_CODE, typeof(FlasPowerUpConfirm), 4);
-            yield return Row(A, FlashOpCode.FLASH_POWER_DOWN_REQUEST_CODE, typeof(FlasPowerDownConfirm), 4);
+            yield return Row(A, FlashOpCode.FLASH_POWER_UP_REQUEST_CODE, typeof(FlashPowerUpConfirm), 4);
+            yield return Row(A, FlashOpCode.FLASH_POWER_DOWN_REQUEST_CODE, typeof(FlashPowerDownConfirm), 4);
             yield return Row(A, FlashOpCode.FLASH_WRITE_FIB_REQUEST_CODE, typeof(FlashFibWriteConfirm), 4);
             yield return Row(A, FlashOpCode.SET_USER_TRIM_CODE, typeof(setUserTrimConfirm), 4);
             yield return Row(A, FlashOpCode.GET_USER_TRIM_CODE, typeof(getUserTrimConfirm), 5, 4);

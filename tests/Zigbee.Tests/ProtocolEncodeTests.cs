@@ -71,12 +71,12 @@ namespace Zigbee.Tests
             A = Address.ADDR_FLASH;
             yield return Row(typeof(FlashHeaderSetRequest), A, FlashOpCode.FLASH_HEADER_SET_REQUEST_CODE);
             yield return Row(typeof(FlashWriteRequest), A, FlashOpCode.FLASH_WRITE_REQUEST_CODE);
-            yield return Row(typeof(FlasBootRequest), A, FlashOpCode.FLASH_BOOT_REQUEST_CODE);
-            yield return Row(typeof(FlasPageEraseRequest), A, FlashOpCode.FLASH_PAGE_ERASE_REQUEST_CODE);
-            yield return Row(typeof(FlasCancelRequest), A, FlashOpCode.FLASH_CANCEL_REQUEST_CODE);
-            yield return Row(typeof(FlasMassEraseRequest), A, FlashOpCode.FLASH_MASS_ERASE_REQUEST_CODE);
-            yield return Row(typeof(FlasPowerUpRequest), A, FlashOpCode.FLASH_POWER_UP_REQUEST_CODE);
-            yield return Row(typeof(FlasPowerDownRequest), A, FlashOpCode.FLASH_POWER_DOWN_REQUEST_CODE);
+            yield return Row(typeof(FlashBootRequest), A, FlashOpCode.FLASH_BOOT_REQUEST_CODE);
+            yield return Row(typeof(FlashPageEraseRequest), A, FlashOpCode.FLASH_PAGE_ERASE_REQUEST_CODE);
+            yield return Row(typeof(FlashCancelRequest), A, FlashOpCode.FLASH_CANCEL_REQUEST_CODE);
+            yield return Row(typeof(FlashMassEraseRequest), A, FlashOpCode.FLASH_MASS_ERASE_REQUEST_CODE);
+            yield return Row(typeof(FlashPowerUpRequest), A, FlashOpCode.FLASH_POWER_UP_REQUEST_CODE);
+            yield return Row(typeof(FlashPowerDownRequest), A, FlashOpCode.FLASH_POWER_DOWN_REQUEST_CODE);
             yield return Row(typeof(FlashFibWriteRequest), A, FlashOpCode.FLASH_WRITE_FIB_REQUEST_CODE);
             yield return Row(typeof(setUserTrim), A, FlashOpCode.SET_USER_TRIM_CODE);
             yield return Row(typeof(getUserTrim), A, FlashOpCode.GET_USER_TRIM_CODE);
