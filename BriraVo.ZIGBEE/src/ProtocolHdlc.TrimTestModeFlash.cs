@@ -47,7 +47,7 @@ namespace BriraVo.ZIGBEE
                 m_container = new Container();
                 // This sets opcode 0x16 on a confirm that has no payload. The packet is just the
                 // test header.
-                m_container.Opcode = 0x16;
+                m_container.Opcode = (byte)TestOpcode.DISABLE_32KHZ_TEST_MODE_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -93,7 +93,7 @@ namespace BriraVo.ZIGBEE
             public set32MHzTrimTestMode()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x17;
+                m_container.Opcode = (byte)TestOpcode.SET_32MHZ_CLOCK_TRIM_TEST_MODE_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -163,7 +163,7 @@ namespace BriraVo.ZIGBEE
                 m_container = new Container();
                 // This uses the same opcode as the request, 0x17. The request and confirm are told
                 // apart by direction, not by opcode.
-                m_container.Opcode = 0x17;
+                m_container.Opcode = (byte)TestOpcode.SET_32MHZ_CLOCK_TRIM_TEST_MODE_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -229,7 +229,7 @@ namespace BriraVo.ZIGBEE
             public set32KHzTrimTestMode()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x18;
+                m_container.Opcode = (byte)TestOpcode.SET_32KHZ_CLOCK_TRIM_TEST_MODE_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -294,7 +294,7 @@ namespace BriraVo.ZIGBEE
             {
                 m_container = new Container();
                 // This shares opcode 0x18 with set32KHzTrimTestMode.
-                m_container.Opcode = 0x18;
+                m_container.Opcode = (byte)TestOpcode.SET_32KHZ_CLOCK_TRIM_TEST_MODE_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -362,7 +362,7 @@ namespace BriraVo.ZIGBEE
             /// Written on every flash packet and never changed by code here. Only BytesToStruct can
             /// put a different value in, and only when it copies one in from received bytes.
             /// </summary>
-            private byte m_address = 0x10;
+            private byte m_address = (byte)Address.ADDR_FLASH;
             private byte m_control = 0x00;
             private byte m_opcode;
             public byte Opcode { get { return m_opcode; } set { m_opcode = value; } }
@@ -378,7 +378,7 @@ namespace BriraVo.ZIGBEE
             public FlashHeaderSetRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
+                m_container.Opcode = (byte)FlashOpCode.FLASH_HEADER_SET_REQUEST_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -500,7 +500,7 @@ namespace BriraVo.ZIGBEE
             public FlashPageEraseRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x06;
+                m_container.Opcode = (byte)FlashOpCode.FLASH_PAGE_ERASE_REQUEST_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -610,7 +610,7 @@ namespace BriraVo.ZIGBEE
             public FlashMassEraseRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x08;
+                m_container.Opcode = (byte)FlashOpCode.FLASH_MASS_ERASE_REQUEST_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -720,7 +720,7 @@ namespace BriraVo.ZIGBEE
             public FlashCancelRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x07;
+                m_container.Opcode = (byte)FlashOpCode.FLASH_CANCEL_REQUEST_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -818,7 +818,7 @@ namespace BriraVo.ZIGBEE
             public FlashBootRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x05;
+                m_container.Opcode = (byte)FlashOpCode.FLASH_BOOT_REQUEST_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -925,7 +925,7 @@ namespace BriraVo.ZIGBEE
             public FlashWriteRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x03;
+                m_container.Opcode = (byte)FlashOpCode.FLASH_WRITE_REQUEST_CODE;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {

@@ -675,7 +675,7 @@ namespace BriraVo.ZIGBEE {
         /// </summary>
         [Serializable, StructLayout(LayoutKind.Sequential, Pack = 1)]
         public class MacHeader {
-            private byte m_address = 3;
+            private byte m_address = (byte)Address.ADDR_MAC;
             private byte m_control = 0;
             private byte m_opcode;
 
