@@ -193,7 +193,7 @@ namespace BriraVo.ZIGBEE
 				// 4-byte address_base and nothing more.
 				int sizeContainer = Marshal.SizeOf(typeof (Container));
 				byte[] r = new byte[sizeContainer];
-				System.Array.Copy(StructToBytes(m_container), r, sizeContainer);
+				Array.Copy(StructToBytes(m_container), r, sizeContainer);
 				return r;
 			}
 
@@ -307,7 +307,7 @@ namespace BriraVo.ZIGBEE
 			{
 				int sizeContainer = Marshal.SizeOf(typeof (Container));
 				byte[] r = new byte[sizeContainer];
-				System.Array.Copy(StructToBytes(m_container), r, sizeContainer);
+				Array.Copy(StructToBytes(m_container), r, sizeContainer);
 				return r;
 			}
 
@@ -453,7 +453,7 @@ namespace BriraVo.ZIGBEE
 				// declaration order.
 				int sizeContainer = Marshal.SizeOf(typeof (Container));
 				byte[] r = new byte[sizeContainer];
-				System.Array.Copy(StructToBytes(m_container), r, sizeContainer);
+				Array.Copy(StructToBytes(m_container), r, sizeContainer);
 				return r;
 			}
 
@@ -692,9 +692,9 @@ namespace BriraVo.ZIGBEE
 				// trimValue.Length. Keep the two equal: a longer trimValue throws, and a shorter
 				// one leaves zero bytes at the end.
 				byte[] r = new byte[sizeContainer + Data.lengthOfTrim];
-				System.Array.Copy(StructToBytes(m_container), r, sizeContainer);
+				Array.Copy(StructToBytes(m_container), r, sizeContainer);
 				// trimValue must be non-null here, because the constructor leaves it unset.
-				System.Array.Copy(Data.trimValue, 0, r, sizeContainer, Data.trimValue.Length);
+				Array.Copy(Data.trimValue, 0, r, sizeContainer, Data.trimValue.Length);
 				return r;
 			}
 
@@ -891,14 +891,14 @@ namespace BriraVo.ZIGBEE
 				// empty TrimValue. rawData must be at least that long, or the first copy throws.
 				int sizeContainer = Marshal.SizeOf(typeof (DataContainer)) - SduLength;
 				byte[] r = new byte[sizeContainer];
-				System.Array.Copy(rawData, r, r.Length);
+				Array.Copy(rawData, r, r.Length);
 				// Only the fixed prefix is read into the container; the variable trim bytes are
 				// kept out of the struct and stored separately in TrimValue below.
 				m_dataContainer = FixedPartToStruct<DataContainer>(r);
 				// Example: with a fixed part of 5 bytes and a 9-byte frame, TrimValue gets the
 				// last 4 bytes.
 				Data.TrimValue = new byte[rawData.Length - r.Length];
-				System.Array.Copy(rawData, r.Length, Data.TrimValue, 0, rawData.Length - r.Length);
+				Array.Copy(rawData, r.Length, Data.TrimValue, 0, rawData.Length - r.Length);
 			}
 
 			public override byte[] StructToBytes()
@@ -907,8 +907,8 @@ namespace BriraVo.ZIGBEE
 				// bytes, so TrimValue must be set before calling this.
 				int sizeContainer = Marshal.SizeOf(typeof (DataContainer)) - SduLength;
 				byte[] r = new byte[sizeContainer + Data.TrimValue.Length];
-				System.Array.Copy(StructToBytes(m_dataContainer), r, sizeContainer);
-				System.Array.Copy(Data.TrimValue, 0, r, sizeContainer, r.Length - sizeContainer);
+				Array.Copy(StructToBytes(m_dataContainer), r, sizeContainer);
+				Array.Copy(Data.TrimValue, 0, r, sizeContainer, r.Length - sizeContainer);
 				return r;
 			}
 

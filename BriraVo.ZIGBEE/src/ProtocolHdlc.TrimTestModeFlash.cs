@@ -40,7 +40,7 @@ namespace BriraVo.ZIGBEE
         public class disable32KHzTestModeConfirm : Communication.ADataSet, ITestMessage
         {
             private Container m_container;
-            public ProtocolHdlc.TestHeader Header { get { return m_container; } }
+            public TestHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
             public disable32KHzTestModeConfirm()
             {
@@ -88,7 +88,7 @@ namespace BriraVo.ZIGBEE
         public class set32MHzTrimTestMode : Communication.ADataSet, ITestMessage
         {
             private Container m_container;
-            public ProtocolHdlc.TestHeader Header { get { return m_container; } }
+            public TestHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
             public set32MHzTrimTestMode()
             {
@@ -156,7 +156,7 @@ namespace BriraVo.ZIGBEE
         public class set32MHzTrimTestModeConfirm : Communication.ADataSet, ITestMessage
         {
             private Container m_container;
-            public ProtocolHdlc.TestHeader Header { get { return m_container; } }
+            public TestHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
             public set32MHzTrimTestModeConfirm()
             {
@@ -224,7 +224,7 @@ namespace BriraVo.ZIGBEE
         public class set32KHzTrimTestMode : Communication.ADataSet, ITestMessage
         {
             private Container m_container;
-            public ProtocolHdlc.TestHeader Header { get { return m_container; } }
+            public TestHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
             public set32KHzTrimTestMode()
             {
@@ -288,7 +288,7 @@ namespace BriraVo.ZIGBEE
         public class set32KHzTrimTestModeConfirm : Communication.ADataSet, ITestMessage
         {
             private Container m_container;
-            public ProtocolHdlc.TestHeader Header { get { return m_container; } }
+            public TestHeader Header { get { return m_container; } }
             public CData Data { get { return m_container.Data; } }
             public set32KHzTrimTestModeConfirm()
             {

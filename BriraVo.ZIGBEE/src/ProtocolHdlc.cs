@@ -85,7 +85,7 @@ namespace BriraVo.ZIGBEE {
         /// parameterless constructor, because BytesToMibMessage creates it through Activator. An
         /// entry left out of this table makes get and set replies for it decode to null.
         /// </summary>
-        public static readonly Dictionary<MibEntry, System.Type> MibMessages = new Dictionary<MibEntry, System.Type>() {
+        public static readonly Dictionary<MibEntry, Type> MibMessages = new Dictionary<MibEntry, Type>() {
             { MibEntry.MIB_PHY_IEEE_CURRENT_CHANNEL_ID, typeof(MibMessage_PHY_IEEE_CURRENT_CHANNEL) },
             { MibEntry.MIB_PHY_IEEE_CHANNELS_SUPPORTED_ID, typeof(MibMessage_PHY_IEEE_CHANNELS_SUPPORTED) },
             { MibEntry.MIB_PHY_IEEE_TRANSMIT_POWER_ID, typeof(MibMessage_PHY_IEEE_TRANSMIT_POWER) },
@@ -393,7 +393,7 @@ namespace BriraVo.ZIGBEE {
 					// payload[4] = 0x00 give entry 0x0041. The catch turns three failures into a
 					// null result: an id missing from MibMessages, a payload shorter than five
 					// bytes, or a type that Activator cannot construct.
-					dataSet = (ADataSet)System.Activator.CreateInstance(MibMessages[(MibEntry)(ushort)((payload[4] << 8) | (payload[3]))]);
+					dataSet = (ADataSet)Activator.CreateInstance(MibMessages[(MibEntry)(ushort)((payload[4] << 8) | (payload[3]))]);
             	} catch {
 					return null;
 				}
