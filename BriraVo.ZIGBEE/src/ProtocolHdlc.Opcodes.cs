@@ -1,7 +1,3 @@
-using System.IO.Ports;
-using BriraVo.Communication;
-using BriraVo.Communication.Phy.Uart;
-using BriraVo.Communication.Parse;
 using BriraVo.Communication.Parse.HDLC;
 
 namespace BriraVo.ZIGBEE
