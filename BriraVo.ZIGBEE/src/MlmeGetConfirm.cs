@@ -14,7 +14,7 @@ namespace BriraVo.ZIGBEE
         /// from the frame size.
         /// </summary>
         [Serializable]
-        public class MlmeGetConfirm : BriraVo.Communication.ADataSet, IMacMessage
+        public class MlmeGetConfirm : ADataSet, IMacMessage
         {
             /*  Resizeable struct */
             [Serializable]
@@ -81,14 +81,14 @@ namespace BriraVo.ZIGBEE
                 Byte[] headerBytes = new Byte[headerSz];
 
                 // Throws if rawData is shorter than the fixed part.
-                System.Array.Copy(rawData, headerBytes, headerBytes.Length);
+                Array.Copy(rawData, headerBytes, headerBytes.Length);
 
                 m_dataContainer = FixedPartToStruct<DataContainer>(headerBytes);
                 // Any bytes beyond the fixed part become the value. For example, 10 raw bytes with
                 // an 8-byte fixed part give a 2-byte value, and an exactly fixed-size frame gives
                 // an empty array.
                 Data.PibAttributeValue = new Byte[rawData.Length - headerBytes.Length];
-                System.Array.Copy(rawData, headerBytes.Length, Data.PibAttributeValue, 0, (rawData.Length - headerBytes.Length));
+                Array.Copy(rawData, headerBytes.Length, Data.PibAttributeValue, 0, (rawData.Length - headerBytes.Length));
             }
 
             public override Byte[] StructToBytes()
@@ -99,8 +99,8 @@ namespace BriraVo.ZIGBEE
 
                 // Needs PibAttributeValue to be non-null.
                 Byte[] rawData = new Byte[headerSz + Data.PibAttributeValue.Length];
-                System.Array.Copy(StructToBytes<DataContainer>(m_dataContainer), rawData, headerSz);
-                System.Array.Copy(Data.PibAttributeValue, 0, rawData, headerSz, rawData.Length - headerSz);
+                Array.Copy(StructToBytes<DataContainer>(m_dataContainer), rawData, headerSz);
+                Array.Copy(Data.PibAttributeValue, 0, rawData, headerSz, rawData.Length - headerSz);
 
                 return rawData;
             }

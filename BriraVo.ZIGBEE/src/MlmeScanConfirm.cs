@@ -9,7 +9,7 @@ namespace BriraVo.ZIGBEE
 	public partial class ProtocolHdlc
     {
         [Serializable]
-        public partial class MlmeScanConfirm : BriraVo.Communication.ADataSet, IMacMessage
+        public partial class MlmeScanConfirm : ADataSet, IMacMessage
 	    {
             /// <summary>
             /// Null until a confirm is decoded, so Header and Data return null or throw until then.

@@ -90,8 +90,8 @@ namespace BriraVo.ZIGBEE
                 // part.
                 Byte[] rawData = new Byte[headerSz + Data.PibAttributeValue.Length];
 
-                System.Array.Copy(StructToBytes<Container>(m_container), rawData, headerSz);
-                System.Array.Copy(Data.PibAttributeValue, 0, rawData, headerSz, Data.PibAttributeValue.Length);
+                Array.Copy(StructToBytes<Container>(m_container), rawData, headerSz);
+                Array.Copy(Data.PibAttributeValue, 0, rawData, headerSz, Data.PibAttributeValue.Length);
 
                 return rawData;
             }

@@ -54,7 +54,7 @@ namespace BriraVo.ZIGBEE
             /// Use this variable if you need to modify or create a new SupportedPhyDrivers
             /// </remarks>
 
-            private Dictionary<System.Type, Dictionary<string, string>> m_supportedPhyDrivers = new Dictionary<Type,Dictionary<string,string>> {
+            private Dictionary<Type, Dictionary<string, string>> m_supportedPhyDrivers = new Dictionary<Type,Dictionary<string,string>> {
                             { typeof(Uart), new Dictionary<string, string> { { "baud", "38400" }, { "databits", "8" },
                                                                              { "stopbits", "1" }, { "parity", "none" }, { "flow", "none" } } },
             };
