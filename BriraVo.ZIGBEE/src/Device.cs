@@ -48,8 +48,7 @@ namespace BriraVo.ZIGBEE
         /// </summary>
         public Task ResetAsync(CancellationToken token)
         {
-            Task sendTask = m_port.SendAsync(new ProtocolHdlc.SysResetRequest(), token);
-            return sendTask;
+            return m_port.SendAsync(new ProtocolHdlc.SysResetRequest(), token);
         }
     }
 }
