@@ -2,7 +2,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using BriraVo.Equipment;
 using BriraVo.Communication;
-using BriraVo.Communication.Parse.HDLC;
 
 namespace BriraVo.ZIGBEE
 {
