@@ -506,7 +506,7 @@ namespace BriraVo.ZIGBEE
         m_container = new Container();
         // The opcode tells the module which MSDU handle the purge request refers to as soon as it
         // is serialised.
-        m_container.Opcode = (byte)MacOpcode.MCPS_PURGE_REQ_OPCODE; ;
+        m_container.Opcode = (byte)MacOpcode.MCPS_PURGE_REQ_OPCODE;
       }
 
       public override void BytesToStruct(ref byte[] rawData)
