@@ -110,23 +110,23 @@ namespace BriraVo.ZIGBEE
             /// <param name="timeout">A binding timeout. If no timeout is specified, the default one is used instead</param>
             /// <param name="tItem">Type of the item to pop among the received ones</param>
             /// <exception cref="TimeoutException">The operation exceeded the specified timeout (if any)</exception>
-            public Task<ADataSet> ReceiveAsync(int timeout, Type tItem, bool bKeepItemsInQueue, CancellationToken token)
+            public Task<ADataSet> ReceiveAsync(int timeout, Type tItem, bool bKeepPrecedingItems, CancellationToken token)
             {
                 ADataSet item;
-                // bKeepItemsInQueue is passed to both the fast path and the blocking path, so a
-                // match is removed or kept the same way whichever path finds it.
-                if (TryReceive(out item, 0, tItem, bKeepItemsInQueue, token)) return TaskEx.FromResult(item);
-                return TaskEx.Run(() => this.Receive(timeout, tItem, bKeepItemsInQueue, token), token);
+                // bKeepPrecedingItems is passed to both the fast path and the blocking path, so the
+                // items ahead of a match are kept or dropped the same way whichever path finds it.
+                if (TryReceive(out item, 0, tItem, bKeepPrecedingItems, token)) return TaskEx.FromResult(item);
+                return TaskEx.Run(() => this.Receive(timeout, tItem, bKeepPrecedingItems, token), token);
             }
 
             /// <summary>
             /// Same as ReceiveAny(), but executed in a dedicated asynchronous task
             /// </summary>
-            public Task<ADataSet> ReceiveAnyAsync(int timeout, IEnumerable<Type> typeItems, bool bKeepItemsInQueue, CancellationToken token)
+            public Task<ADataSet> ReceiveAnyAsync(int timeout, IEnumerable<Type> typeItems, bool bKeepPrecedingItems, CancellationToken token)
             {
                 ADataSet item;
-                if (TryReceiveAny(out item, 0, typeItems, bKeepItemsInQueue, token)) return TaskEx.FromResult(item);
-                return TaskEx.Run(() => this.ReceiveAny(timeout, typeItems, bKeepItemsInQueue, token), token);
+                if (TryReceiveAny(out item, 0, typeItems, bKeepPrecedingItems, token)) return TaskEx.FromResult(item);
+                return TaskEx.Run(() => this.ReceiveAny(timeout, typeItems, bKeepPrecedingItems, token), token);
             }
 
             /// <summary>
