@@ -258,7 +258,7 @@ namespace BriraVo.ZIGBEE
       {
         /// <summary>
         /// Confirms are received and not built, so Data stays null until BytesToStruct runs.
-        /// ToString and Data before that get null.
+        /// ToString and Data throw before that.
         /// </summary>
         internal CData Data;
       }
@@ -406,7 +406,7 @@ namespace BriraVo.ZIGBEE
       #endregion Internal class
       #region Class implementation
       /// <summary>
-      /// This stays null until BytesToStruct runs; Header and Data return null before that.
+      /// This stays null until BytesToStruct runs; Header returns null and Data throws before that.
       /// </summary>
       private DataContainer m_dataContainer;
 
@@ -504,8 +504,7 @@ namespace BriraVo.ZIGBEE
       public McpsPurgeRequest()
       {
         m_container = new Container();
-        // The opcode tells the module which MSDU handle the purge request refers to as soon as it
-        // is serialised.
+        // The opcode marks a newly built request as a purge request once it is serialised.
         m_container.Opcode = (byte)MacOpcode.MCPS_PURGE_REQ_OPCODE;
       }
 

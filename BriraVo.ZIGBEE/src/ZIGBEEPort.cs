@@ -14,7 +14,7 @@ namespace BriraVo.ZIGBEE
         {
             /// <summary>
             /// Write-only. 1 drives the RTS line through a "CtrlRts" operation that is passed value
-            /// == 0, so any value other than 0 is handled the same way as 1.
+            /// == 0, so any value other than 0 drives the line as 1 does (only 1 gets the macOS DTR step).
             /// </summary>
             public uint Rts
             {
@@ -135,8 +135,8 @@ namespace BriraVo.ZIGBEE
             public Task<IEnumerable<ADataSet>> ReceiveAllAsync(int nTimeout, IEnumerable<Type> typeItems, CancellationToken token)
             {
                 IEnumerable<ADataSet> items;
-                // This always passes true for keeping items in the queue, so the returned items
-                // stay queued for later receives.
+                // This always passes true for bOrderMatters, so it waits for one item of each type in
+                // the order of typeItems and takes them all out of the queue.
                 if (TryReceiveAll(out items, 0, typeItems, true, token)) return TaskEx.FromResult(items);
                 // The explicit type argument makes the lambda produce IEnumerable<ADataSet> rather
                 // than whatever type ReceiveAll returns.
