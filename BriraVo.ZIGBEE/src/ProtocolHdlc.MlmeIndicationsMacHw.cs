@@ -20,7 +20,7 @@ namespace BriraVo.ZIGBEE
 
         #region MlmeSyncRequest
 
-        public partial class MlmeSyncRequest : BriraVo.Communication.ADataSet, ProtocolHdlc.IMacMessage
+        public partial class MlmeSyncRequest : ADataSet, IMacMessage
         {
             /// <summary>
             /// Pack = 1 with sequential layout keeps the header fields followed by the data fields
@@ -46,7 +46,7 @@ namespace BriraVo.ZIGBEE
         #region MlmeSyncLossIndication
 
         [Serializable]
-        public class MlmeSyncLossIndication : BriraVo.Communication.ADataSet, ProtocolHdlc.IMacMessage
+        public class MlmeSyncLossIndication : ADataSet, IMacMessage
         {
             /// <summary>
             /// Stays null until BytesToStruct runs. Until then Header returns null and Data throws.
@@ -150,7 +150,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
             /// <summary>
             /// Informationing the value of every field in the message.
@@ -177,7 +177,7 @@ namespace BriraVo.ZIGBEE
         #region MlmeBeaconNotifyIndication
 
         [Serializable]
-        public class MlmeBeaconNotifyIndication : BriraVo.Communication.ADataSet, IMacMessage
+        public class MlmeBeaconNotifyIndication : ADataSet, IMacMessage
         {
             /// <summary>
             /// Null until a frame is parsed. Data, ToString and StructToBytes all need a parsed
@@ -329,7 +329,7 @@ namespace BriraVo.ZIGBEE
                 // Only the first length bytes of the marshaled container are kept. The SDU bytes
                 // are appended after them, so whatever the marshaler put in that region is
                 // dropped.
-                Array.Copy(BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container), _rawData, length);
+                Array.Copy(StructToBytes<Container>(m_container), _rawData, length);
                 // The SDU is placed directly after the fixed prefix. Its byte count is
                 // Data.Sdu.Length, whatever the SduLength field says.
                 Array.Copy(Data.Sdu, 0, _rawData, length, _rawData.Length - length);
@@ -363,7 +363,7 @@ namespace BriraVo.ZIGBEE
         #region MlmeCommStatusIndication
 
         [Serializable]
-        public class MlmeCommStatusIndication : BriraVo.Communication.ADataSet, ProtocolHdlc.IMacMessage
+        public class MlmeCommStatusIndication : ADataSet, IMacMessage
         {
             Container m_container;
 
@@ -478,7 +478,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
             /// <summary>
             /// Informationing the value of every field in the message.
@@ -503,7 +503,7 @@ namespace BriraVo.ZIGBEE
         #region MacHwDataRequest
 
         [Serializable]
-        public class MacHwDataRequest : BriraVo.Communication.ADataSet, IMacMessage
+        public class MacHwDataRequest : ADataSet, IMacMessage
         {
             Container m_container;
 
@@ -606,7 +606,7 @@ namespace BriraVo.ZIGBEE
                 // Data.Sdu must be set before serializing. The constructor creates CData but
                 // leaves Sdu null.
                 byte[] _rawData = new byte[length + Data.Sdu.Length];
-                Array.Copy(BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container), _rawData, length);
+                Array.Copy(StructToBytes<Container>(m_container), _rawData, length);
                 // The SDU byte count is taken from the array itself, so the SduLength property
                 // should be kept in agreement with it by the caller.
                 Array.Copy(Data.Sdu, 0, _rawData, length, Data.Sdu.Length);
@@ -629,7 +629,7 @@ namespace BriraVo.ZIGBEE
         #region MacHwDataConfirm
 
         [Serializable]
-        public class MacHwDataConfirm : BriraVo.Communication.ADataSet, IMacMessage
+        public class MacHwDataConfirm : ADataSet, IMacMessage
         {
             Container m_container;
 
@@ -697,7 +697,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
             /// <summary>
             /// Informationing the value of every field in the message.
@@ -717,7 +717,7 @@ namespace BriraVo.ZIGBEE
         #region MacHwEdRequest
 
         [Serializable]
-        public class MacHwEdRequest : BriraVo.Communication.ADataSet, IMacMessage
+        public class MacHwEdRequest : ADataSet, IMacMessage
         {
             Container m_container;
 
@@ -777,7 +777,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
             /// <summary>
             /// Informationing the value of every field in the message.
@@ -796,7 +796,7 @@ namespace BriraVo.ZIGBEE
         #region MacHwEdConfirm
 
         [Serializable]
-        public class MacHwEdConfirm : BriraVo.Communication.ADataSet, IMacMessage
+        public class MacHwEdConfirm : ADataSet, IMacMessage
         {
             Container m_container;
 
@@ -872,7 +872,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
             /// <summary>
             /// Informationing the value of every field in the message.
@@ -894,7 +894,7 @@ namespace BriraVo.ZIGBEE
         #region MacHwSetStateRequest
 
         [Serializable]
-        public class MacHwSetStateRequest : BriraVo.Communication.ADataSet, IMacMessage
+        public class MacHwSetStateRequest : ADataSet, IMacMessage
         {
             Container m_container;
 
@@ -1004,7 +1004,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
             /// <summary>
             /// Informationing the value of every field in the message.
@@ -1023,7 +1023,7 @@ namespace BriraVo.ZIGBEE
         #region MacHwSetStateConfirm
 
         [Serializable]
-        public class MacHwSetStateConfirm : BriraVo.Communication.ADataSet, IMacMessage
+        public class MacHwSetStateConfirm : ADataSet, IMacMessage
         {
             Container m_container;
 
@@ -1090,7 +1090,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
             /// <summary>
             /// Informationing the value of every field in the message.
@@ -1110,7 +1110,7 @@ namespace BriraVo.ZIGBEE
         #region MacErrorMessage
 
         [Serializable]
-        public class MacErrorMessage : BriraVo.Communication.ADataSet, ProtocolHdlc.IMacMessage
+        public class MacErrorMessage : ADataSet, IMacMessage
         {
             Container m_container;
 
@@ -1152,7 +1152,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
             /// <summary>
             /// Informationing the value of every field in the message.
@@ -1317,7 +1317,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
 
             #endregion
@@ -1331,7 +1331,7 @@ namespace BriraVo.ZIGBEE
         /// A device descriptor has no MAC header. Its bytes are just the descriptor fields.
         /// </summary>
         [Serializable, StructLayout(LayoutKind.Sequential, Pack = 1)]
-        public class MacDeviceDescriptor : BriraVo.Communication.ADataSet
+        public class MacDeviceDescriptor : ADataSet
         {
             Container m_container;
 
@@ -1429,7 +1429,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
 
             #endregion
@@ -1440,7 +1440,7 @@ namespace BriraVo.ZIGBEE
         #region MacKeyDescriptor
 
         [Serializable, StructLayout(LayoutKind.Sequential, Pack = 1)]
-        public partial class MacKeyDescriptor : BriraVo.Communication.ADataSet
+        public partial class MacKeyDescriptor : ADataSet
         {
             /// <summary>
             /// Set in the constructor, so Data is usable before any bytes are parsed. BytesToStruct
@@ -1540,7 +1540,7 @@ namespace BriraVo.ZIGBEE
             /// <returns>byte array</returns>
             public override byte[] StructToBytes()
             {
-                return BriraVo.Communication.ADataSet.StructToBytes<Container>(m_container);
+                return StructToBytes<Container>(m_container);
             }
 
             #endregion
