@@ -574,7 +574,7 @@ namespace BriraVo.ZIGBEE
                 m_container = new Container();
                 // The opcode is fixed when the request is built and is written into the header by
                 // StructToBytes.
-                m_container.Opcode = 32;
+                m_container.Opcode = (byte)MacOpcode.MACHW_DATA_REQ_OPCODE;
             }
 
             #endregion
@@ -754,7 +754,7 @@ namespace BriraVo.ZIGBEE
                 m_container = new Container();
                 // Same scheme as the data request, with this request's own opcode. CData is empty,
                 // so the frame is the header alone.
-                m_container.Opcode = 33;
+                m_container.Opcode = (byte)MacOpcode.MACHW_ED_REQ_OPCODE;
             }
 
             #endregion
@@ -981,7 +981,7 @@ namespace BriraVo.ZIGBEE
                 m_container = new Container();
                 // The opcode is set once here. Callers fill in the state, time and filter fields
                 // through Data before serializing.
-                m_container.Opcode = 34;
+                m_container.Opcode = (byte)MacOpcode.MACHW_SET_STATE_REQ_OPCODE;
             }
 
             #endregion
@@ -1223,8 +1223,7 @@ namespace BriraVo.ZIGBEE
         {
             public MibHeaderGet()
             {
-                // A get header uses opcode 0.
-                Opcode = 0;
+                Opcode = (byte)MibOpcode.MIB_GET_OPCODE;
             }
         }
 
@@ -1238,8 +1237,7 @@ namespace BriraVo.ZIGBEE
         {
             public MibHeaderSet()
             {
-                // A set header uses opcode 1.
-                Opcode = 1;
+                Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
             }
         }
 
@@ -1291,9 +1289,7 @@ namespace BriraVo.ZIGBEE
             public MibMessage(UInt16 objectId)
             {
                 m_container = new Container();
-                // Opcode 0 is the same value MibHeaderGet uses, so this builds a get for the given
-                // object.
-                m_container.Opcode = 0;
+                m_container.Opcode = (byte)MibOpcode.MIB_GET_OPCODE;
                 m_container.ObjectId = objectId;
             }
 

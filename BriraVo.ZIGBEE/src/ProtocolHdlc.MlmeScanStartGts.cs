@@ -388,7 +388,7 @@ namespace BriraVo.ZIGBEE
             public MlmeOrphanResponse()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x0E;
+                m_container.Opcode = (byte)MacOpcode.MLME_ORPHAN_RESP_OPCODE;
             }
 
             #endregion
@@ -691,7 +691,7 @@ namespace BriraVo.ZIGBEE
             public MlmeStartRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x0F;
+                m_container.Opcode = (byte)MacOpcode.MLME_START_REQ_OPCODE;
             }
 
             #endregion
@@ -1059,7 +1059,7 @@ namespace BriraVo.ZIGBEE
             public MlmeGtsRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x10;
+                m_container.Opcode = (byte)MacOpcode.MLME_GTS_REQ_OPCODE;
             }
 
             #endregion
@@ -1487,7 +1487,7 @@ namespace BriraVo.ZIGBEE
             public MlmeSyncRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x12;
+                m_container.Opcode = (byte)MacOpcode.MLME_SYNC_REQ_OPCODE;
             }
 
             #endregion
