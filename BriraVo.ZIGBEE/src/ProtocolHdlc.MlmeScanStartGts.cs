@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using BriraVo.Communication.Parse.HDLC;
 using System.Runtime.InteropServices;
 using BriraVo.Communication;
