@@ -79,23 +79,19 @@ namespace BriraVo.ZIGBEE
             public override byte[] StructToBytes()
             {
                 int headerLength = Marshal.SizeOf(typeof(DataContainer)) - SduLength;
-                byte[] rawData;
 
                 if (Data.ScanType == 0x00)
                 {
-                    rawData = new byte[headerLength + Data.ResultListBytes.Length];
-                    return rawData;
+                    return new byte[headerLength + Data.ResultListBytes.Length];
                 }
 
                 if (Data.Status == 0x00 && Data.ResultListPanDesc != null)
                 {
-                    rawData = new byte[headerLength + Data.ResultListPanDesc.Length];
-                    return rawData;
+                    return new byte[headerLength + Data.ResultListPanDesc.Length];
                 }
                 else
                 {
-                    rawData = new byte[headerLength];
-                    return rawData;
+                    return new byte[headerLength];
                 }
 
 
