@@ -1203,7 +1203,7 @@ namespace BriraVo.ZIGBEE
             /// Address defaults to 1 and control to 0 on every MIB header built in code. Neither
             /// has a property, so only parsing can change them.
             /// </summary>
-            private byte m_address = 1;
+            private byte m_address = (byte)Address.ADDR_MIB;
             private byte m_control = 0;
             private byte m_opcode;
             /// <summary>
