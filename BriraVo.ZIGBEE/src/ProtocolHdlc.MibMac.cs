@@ -60,11 +60,11 @@ namespace BriraVo.ZIGBEE
                 m_container = new Container();
                 // Opcode 0x01 is the same in every message of this family. Only ObjectId tells one
                 // MAC setting from another.
-                m_container.Opcode = 0x01;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
                 // ObjectId values in this family run in sequence from 0x3047 to 0x3059, one per
                 // setting. A new message type must not reuse one, or a reply will parse as the
                 // wrong setting.
-                m_container.ObjectId =  0x3047;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_BEACON_ORDER_ID;
             }
             /// <summary>
             /// This replaces the container with a new one built from rawData, so the Opcode and
@@ -131,8 +131,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_BEACON_TX_TIME(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3048;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_BEACON_TX_TIME_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -178,8 +178,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_BSN(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3049;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_BSN_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -232,8 +232,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_COORD_EXTENDED_ADDRESS(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x304a;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_COORD_EXTENDED_ADDRESS_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -283,8 +283,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_COORD_SHORT_ADDRESS(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x304b;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_COORD_SHORT_ADDRESS_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -330,8 +330,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_DSN(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x304c;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_DSN_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -380,8 +380,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_GTS_PERMIT(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x304d;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_GTS_PERMIT_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -430,8 +430,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_MAX_CSMA_BACKOFFS(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x304e;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_MAX_CSMA_BACKOFFS_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -479,8 +479,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_MIN_BE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x304f;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_MIN_BE_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -528,8 +528,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_PAN_ID(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3050;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_PAN_ID_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -578,8 +578,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_PROMISCUOUS_MODE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3051;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_PROMISCUOUS_MODE_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -628,8 +628,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_RX_ON_WHILE_IDLE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3052;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_RX_ON_WHILE_IDLE_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -678,8 +678,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_SHORT_ADDRESS(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3053;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_SHORT_ADDRESS_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -727,8 +727,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_SUPERFRAME_ORDER(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3054;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_SUPERFRAME_ORDER_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -776,8 +776,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_TRANSACTION_PERSISTENCE_TIME(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3055;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_TRANSACTION_PERSISTENCE_TIME_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -825,8 +825,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_ASSOCIATED_PAN_COORD(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3056;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_ASSOCIATED_PAN_COORD_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -874,8 +874,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_MAX_BE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3057;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_MAX_BE_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -923,8 +923,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_MAX_FRAME_TOTAL_WAIT_TIME(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3058;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_MAX_FRAME_TOTAL_WAIT_TIME_ID;
             }
             public override void BytesToStruct(ref byte[] rawData)
             {
@@ -970,8 +970,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_MAX_FRAME_RETRIES(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
-                m_container.ObjectId =  0x3059;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_MAX_FRAME_RETRIES_ID;
             }
             /// <summary>
             /// This parses into the Container declared in the other partial part. That

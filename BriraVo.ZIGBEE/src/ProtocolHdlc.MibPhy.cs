@@ -324,9 +324,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_PHY_IEEE_CURRENT_CHANNEL(byte DoAllocate)
             {
                 m_container = new Container();
-                // Every message in this file sets opcode 1 when it is created for sending.
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12288;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_PHY_IEEE_CURRENT_CHANNEL_ID;
             }
             #endregion
 
@@ -399,8 +398,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_PHY_IEEE_CHANNELS_SUPPORTED(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12289;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_PHY_IEEE_CHANNELS_SUPPORTED_ID;
             }
             #endregion
 
@@ -467,8 +466,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_PHY_IEEE_TRANSMIT_POWER(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12290;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_PHY_IEEE_TRANSMIT_POWER_ID;
             }
             #endregion
 
@@ -542,8 +541,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_PHY_IEEE_CCA_MODE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12291;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_PHY_IEEE_CCA_MODE_ID;
             }
             #endregion
 
@@ -608,8 +607,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_PHY_IEEE_CURRENT_PAGE(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12292;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_PHY_IEEE_CURRENT_PAGE_ID;
             }
             #endregion
 
@@ -677,8 +676,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_PHY_IEEE_MAX_FRAME_DURATION(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12293;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_PHY_IEEE_MAX_FRAME_DURATION_ID;
             }
             #endregion
 
@@ -744,8 +743,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_PHY_IEEE_SHR_DURATION(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12294;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_PHY_IEEE_SHR_DURATION_ID;
             }
             #endregion
 
@@ -813,8 +812,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_PHY_IEEE_SYMBOLS_PER_OCTET(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12295;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_PHY_IEEE_SYMBOLS_PER_OCTET_ID;
             }
             #endregion
 
@@ -883,8 +882,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_ACK_WAIT_DURATION(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12352;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_ACK_WAIT_DURATION_ID;
             }
             #endregion
 
@@ -949,8 +948,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_ASSOCIATION_PERMIT(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12353;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_ASSOCIATION_PERMIT_ID;
             }
             #endregion
 
@@ -1015,8 +1014,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_AUTO_REQUEST(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12354;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_AUTO_REQUEST_ID;
             }
             #endregion
 
@@ -1081,8 +1080,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_BATT_LIFE_EXT(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12355;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_BATT_LIFE_EXT_ID;
             }
             #endregion
 
@@ -1147,8 +1146,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_BATT_LIFE_EXT_PERIOD(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12356;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_BATT_LIFE_EXT_PERIOD_ID;
             }
             #endregion
 
@@ -1216,8 +1215,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_BEACON_PAYLOAD(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                m_container.ObjectId = 12357;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_BEACON_PAYLOAD_ID;
             }
             #endregion
 
@@ -1275,9 +1274,8 @@ namespace BriraVo.ZIGBEE
             public MibMessage_MAC_BEACON_PAYLOAD_LENGTH(byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = 1;
-                // Object id continues the MAC sequence after MAC_BEACON_PAYLOAD's 12357.
-                m_container.ObjectId = 12358;
+                m_container.Opcode = (byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (ushort)MibEntry.MIB_MAC_BEACON_PAYLOAD_LENGTH_ID;
             }
             #endregion
 
