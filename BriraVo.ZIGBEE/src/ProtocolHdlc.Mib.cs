@@ -64,8 +64,8 @@ namespace BriraVo.ZIGBEE {
             /// </summary>
             public MibMessage_PHY_RSSI_THRESHOLD(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_PHY_RSSI_THRESHOLD_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_PHY_RSSI_THRESHOLD_ID;
 
             }
 #pragma warning disable 0169
@@ -100,8 +100,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_PHY_LQI(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_PHY_LQI_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_PHY_LQI_ID;
 
             }
 #pragma warning disable 0169
@@ -135,8 +135,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_PHY_RSSI(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_PHY_RSSI_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_PHY_RSSI_ID;
 
             }
 #pragma warning disable 0169
@@ -170,8 +170,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_MIN_LIFS_PERIOD(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_MAC_MIN_LIFS_PERIOD_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_MAC_MIN_LIFS_PERIOD_ID;
 
             }
 #pragma warning disable 0169
@@ -205,8 +205,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_MIN_SIFS_PERIOD(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_MAC_MIN_SIFS_PERIOD_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_MAC_MIN_SIFS_PERIOD_ID;
 
             }
 #pragma warning disable 0169
@@ -240,8 +240,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_PAN_COORDINATOR(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_MAC_PAN_COORDINATOR_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_MAC_PAN_COORDINATOR_ID;
 
             }
 #pragma warning disable 0169
@@ -275,8 +275,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_ACK_HW_MODE(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_MAC_ACK_HW_MODE_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_MAC_ACK_HW_MODE_ID;
 
             }
 #pragma warning disable 0169
@@ -310,8 +310,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_ACK_PEND(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_MAC_ACK_PEND_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_MAC_ACK_PEND_ID;
 
             }
 #pragma warning disable 0169
@@ -349,8 +349,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_MAC_LONG_ADDRESS(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_MAC_LONG_ADDRESS_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_MAC_LONG_ADDRESS_ID;
 
             }
 #pragma warning disable 0169
@@ -408,8 +408,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_SYSTEM_REVISION(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_SYSTEM_REVISION_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_SYSTEM_REVISION_ID;
 
             }
 #pragma warning disable 0169
@@ -450,8 +450,8 @@ namespace BriraVo.ZIGBEE {
 
             public MibMessage_TOPLAYER(Byte DoAllocate) {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_TOPLAYER_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_TOPLAYER_ID;
 
             }
 #pragma warning disable 0169
@@ -548,10 +548,10 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXPAYLOAD_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
                 // Presets the request as a SET on the payload object; a GET needs the opcode
                 // changed through Header before sending.
-                m_container.ObjectId = (int)MibEntry.MIB_TXPAYLOAD_ID;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_TXPAYLOAD_ID;
 
             }
 #pragma warning disable 0169
@@ -603,8 +603,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXNPAYLOADLEN_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_TXNPAYLOADLEN_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_TXNPAYLOADLEN_ID;
 
             }
 #pragma warning disable 0169
@@ -648,8 +648,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXINTERVAL_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_TXINTERVAL_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_TXINTERVAL_ID;
 
             }
 #pragma warning disable 0169
@@ -693,8 +693,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXNUMBER_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_TXNUMBER_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_TXNUMBER_ID;
 
             }
 #pragma warning disable 0169
@@ -738,8 +738,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_TXENABLETASK_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_TXENABLETASK_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_TXENABLETASK_ID;
 
             }
 #pragma warning disable 0169
@@ -789,8 +789,8 @@ namespace BriraVo.ZIGBEE {
             public MibMessage_MIB_FILTERDATAIND_ID(Byte DoAllocate)
             {
                 m_container = new Container();
-                m_container.Opcode = (int)MibOpcode.MIB_SET_OPCODE;
-                m_container.ObjectId = (int)MibEntry.MIB_FILTERDATAIND_ID;
+                m_container.Opcode = (Byte)MibOpcode.MIB_SET_OPCODE;
+                m_container.ObjectId = (UInt16)MibEntry.MIB_FILTERDATAIND_ID;
 
             }
 #pragma warning disable 0169
