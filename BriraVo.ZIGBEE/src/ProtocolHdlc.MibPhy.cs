@@ -1,12 +1,14 @@
 using System;
 using System.Runtime.InteropServices;
+using BriraVo.Communication;
+using BriraVo.Communication.Parse.HDLC;
 
 namespace BriraVo.ZIGBEE
 {
-    public partial class ProtocolHdlc : BriraVo.Communication.Parse.HDLC.AHdlcProtocol
+    public partial class ProtocolHdlc : AHdlcProtocol
     {
         #region MacKeyDescriptor
-        public partial class MacKeyDescriptor : Communication.ADataSet
+        public partial class MacKeyDescriptor : ADataSet
         {
             #region Container
             /// <summary>
@@ -163,7 +165,7 @@ namespace BriraVo.ZIGBEE
         /// Security-level entry: four single-byte fields, four bytes in total on the wire.
         /// </summary>
         [Serializable, StructLayout(LayoutKind.Sequential, Pack = 1)]
-        public class MacSecurityLevelDescriptor : Communication.ADataSet
+        public class MacSecurityLevelDescriptor : ADataSet
         {
             #region Container
             /// <summary>
@@ -268,7 +270,7 @@ namespace BriraVo.ZIGBEE
         /// settings from 12352 upward.
         /// </summary>
         [Serializable]
-        public class MibMessage_PHY_IEEE_CURRENT_CHANNEL : Communication.ADataSet, IMibMessage
+        public class MibMessage_PHY_IEEE_CURRENT_CHANNEL : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -356,7 +358,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_PHY_IEEE_CHANNELS_SUPPORTED
         [Serializable]
-        public class MibMessage_PHY_IEEE_CHANNELS_SUPPORTED : Communication.ADataSet, IMibMessage
+        public class MibMessage_PHY_IEEE_CHANNELS_SUPPORTED : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -428,7 +430,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_PHY_IEEE_TRANSMIT_POWER
         [Serializable]
-        public class MibMessage_PHY_IEEE_TRANSMIT_POWER : Communication.ADataSet, IMibMessage
+        public class MibMessage_PHY_IEEE_TRANSMIT_POWER : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -503,7 +505,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_PHY_IEEE_CCA_MODE
         [Serializable]
-        public class MibMessage_PHY_IEEE_CCA_MODE : Communication.ADataSet, IMibMessage
+        public class MibMessage_PHY_IEEE_CCA_MODE : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -569,7 +571,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_PHY_IEEE_CURRENT_PAGE
         [Serializable]
-        public class MibMessage_PHY_IEEE_CURRENT_PAGE : Communication.ADataSet, IMibMessage
+        public class MibMessage_PHY_IEEE_CURRENT_PAGE : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -635,7 +637,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_PHY_IEEE_MAX_FRAME_DURATION
         [Serializable]
-        public class MibMessage_PHY_IEEE_MAX_FRAME_DURATION : Communication.ADataSet, IMibMessage
+        public class MibMessage_PHY_IEEE_MAX_FRAME_DURATION : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -705,7 +707,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_PHY_IEEE_SHR_DURATION
         [Serializable]
-        public class MibMessage_PHY_IEEE_SHR_DURATION : Communication.ADataSet, IMibMessage
+        public class MibMessage_PHY_IEEE_SHR_DURATION : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -771,7 +773,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_PHY_IEEE_SYMBOLS_PER_OCTET
         [Serializable]
-        public class MibMessage_PHY_IEEE_SYMBOLS_PER_OCTET : Communication.ADataSet, IMibMessage
+        public class MibMessage_PHY_IEEE_SYMBOLS_PER_OCTET : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -841,7 +843,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_MAC_ACK_WAIT_DURATION
         [Serializable]
-        public class MibMessage_MAC_ACK_WAIT_DURATION : Communication.ADataSet, IMibMessage
+        public class MibMessage_MAC_ACK_WAIT_DURATION : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -910,7 +912,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_MAC_ASSOCIATION_PERMIT
         [Serializable]
-        public class MibMessage_MAC_ASSOCIATION_PERMIT : Communication.ADataSet, IMibMessage
+        public class MibMessage_MAC_ASSOCIATION_PERMIT : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -976,7 +978,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_MAC_AUTO_REQUEST
         [Serializable]
-        public class MibMessage_MAC_AUTO_REQUEST : Communication.ADataSet, IMibMessage
+        public class MibMessage_MAC_AUTO_REQUEST : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -1042,7 +1044,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_MAC_BATT_LIFE_EXT
         [Serializable]
-        public class MibMessage_MAC_BATT_LIFE_EXT : Communication.ADataSet, IMibMessage
+        public class MibMessage_MAC_BATT_LIFE_EXT : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -1108,7 +1110,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_MAC_BATT_LIFE_EXT_PERIOD
         [Serializable]
-        public class MibMessage_MAC_BATT_LIFE_EXT_PERIOD : Communication.ADataSet, IMibMessage
+        public class MibMessage_MAC_BATT_LIFE_EXT_PERIOD : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -1174,7 +1176,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_MAC_BEACON_PAYLOAD
         [Serializable]
-        public class MibMessage_MAC_BEACON_PAYLOAD : Communication.ADataSet, IMibMessage
+        public class MibMessage_MAC_BEACON_PAYLOAD : ADataSet, IMibMessage
         {
             #region Container
             [Serializable]
@@ -1243,7 +1245,7 @@ namespace BriraVo.ZIGBEE
 
         #region MibMessage_MAC_BEACON_PAYLOAD_LENGTH
         [Serializable]
-        public partial class MibMessage_MAC_BEACON_PAYLOAD_LENGTH : Communication.ADataSet, IMibMessage
+        public partial class MibMessage_MAC_BEACON_PAYLOAD_LENGTH : ADataSet, IMibMessage
         {
             #region Container
             /// <summary>
