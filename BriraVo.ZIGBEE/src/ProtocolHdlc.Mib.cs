@@ -1,15 +1,9 @@
 namespace BriraVo.ZIGBEE {
     using System;
     using System.Runtime.InteropServices;
-    using System.Xml.Serialization;
 
     using BriraVo.Communication;
     using BriraVo.Communication.Parse.HDLC;
-    using BriraVo.Communication.Phy;
-    using BriraVo.Communication.Phy.Uart;
-    using BriraVo.Equipment;
-
-    using BriraVo.ZIGBEE;
 
     public partial class ProtocolHdlc : AHdlcProtocol {
         public partial class MibMessage_MAC_PAN_COORD_SHORT_ADDRESS : ADataSet, IMibMessage {
