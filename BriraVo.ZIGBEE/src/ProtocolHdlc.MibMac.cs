@@ -981,10 +981,6 @@ namespace BriraVo.ZIGBEE
             {
                 m_container = BytesToStruct<Container>(ref rawData);
             }
-            /// <summary>
-            /// This class has no ToString override, so it prints with the inherited text and not as
-            /// a hex value like the others.
-            /// </summary>
             public override byte[] StructToBytes()
             {
                 return StructToBytes(m_container);
