@@ -156,7 +156,7 @@ namespace BriraVo.ZIGBEE
             public PlmeSetRequest()
             {
                 this.m_container = new ProtocolHdlc.PlmeSetRequest.Container();
-                this.m_container.Opcode=0x6;
+                this.m_container.Opcode=(byte)PhyOpcode.PLME_SET_OPCODE;
             }
 
             public PhyHeader Header
@@ -327,7 +327,7 @@ namespace BriraVo.ZIGBEE
             public PlmeSetTrxStateRequest()
             {
                 this.m_container = new ProtocolHdlc.PlmeSetTrxStateRequest.Container();
-                this.m_container.Opcode=0x7;
+                this.m_container.Opcode=(byte)PhyOpcode.PLME_SET_TRX_STATE_OPCODE;
             }
 
             public PhyHeader Header
@@ -505,7 +505,7 @@ namespace BriraVo.ZIGBEE
             /// request already has address and control set. Only the opcode differs between
             /// messages.
             /// </summary>
-            private byte m_address = 5;
+            private byte m_address = (byte)Address.ADDR_TEST;
             private byte m_control = 0;
             private byte m_opcode;
 
@@ -583,7 +583,7 @@ namespace BriraVo.ZIGBEE
                 this.m_container = new TestLLRegReadRequest.Container();
                 // Opcode 1 marks a register read. Data is still sent, and it stays 0 unless the
                 // caller sets it.
-                this.m_container.Opcode = 1;
+                this.m_container.Opcode = (byte)TestOpcode.LL_REGISTER_RD_CODE;
             }
 
             public TestHeader Header
@@ -657,7 +657,7 @@ namespace BriraVo.ZIGBEE
             public TestLLRegWriteRequest()
             {
                 this.m_container = new TestLLRegWriteRequest.Container();
-                this.m_container.Opcode = 2;
+                this.m_container.Opcode = (byte)TestOpcode.LL_REGISTER_WR_CODE;
             }
 
             public TestHeader Header
@@ -856,7 +856,7 @@ namespace BriraVo.ZIGBEE
                 this.m_container = new enable32MHzTestMode.Container();
                 // The confirm that follows uses the same opcode, 19, so the opcode alone does not
                 // tell a request from its confirm.
-                this.m_container.Opcode = 19;
+                this.m_container.Opcode = (byte)TestOpcode.ENABLE_32MHZ_TEST_MODE_CODE;
             }
 
             public TestHeader Header
@@ -918,7 +918,7 @@ namespace BriraVo.ZIGBEE
             public enable32MHzTestModeConfirm()
             {
                 this.m_container = new enable32MHzTestModeConfirm.Container();
-                this.m_container.Opcode = 19;
+                this.m_container.Opcode = (byte)TestOpcode.ENABLE_32MHZ_TEST_MODE_CODE;
             }
 
             public TestHeader Header
@@ -975,7 +975,7 @@ namespace BriraVo.ZIGBEE
              public disable32MHzTestMode()
             {
                 this.m_container = new disable32MHzTestMode.Container();
-                this.m_container.Opcode = 20;
+                this.m_container.Opcode = (byte)TestOpcode.DISABLE_32MHZ_TEST_MODE_CODE;
             }
 
             public TestHeader Header
@@ -1033,7 +1033,7 @@ namespace BriraVo.ZIGBEE
               public disable32MHzTestModeConfirm()
             {
                 this.m_container = new disable32MHzTestModeConfirm.Container();
-                this.m_container.Opcode = 20;
+                this.m_container.Opcode = (byte)TestOpcode.DISABLE_32MHZ_TEST_MODE_CODE;
             }
 
             public TestHeader Header
@@ -1090,7 +1090,7 @@ namespace BriraVo.ZIGBEE
             public enable32KHzTestMode()
             {
                 this.m_container = new enable32KHzTestMode.Container();
-                this.m_container.Opcode = 21;
+                this.m_container.Opcode = (byte)TestOpcode.ENABLE_32KHZ_TEST_MODE_CODE;
             }
 
             public TestHeader Header
@@ -1148,7 +1148,7 @@ namespace BriraVo.ZIGBEE
             public enable32KHzTestModeConfirm()
             {
                 this.m_container = new enable32KHzTestModeConfirm.Container();
-                this.m_container.Opcode = 21;
+                this.m_container.Opcode = (byte)TestOpcode.ENABLE_32KHZ_TEST_MODE_CODE;
             }
 
             public TestHeader Header
@@ -1204,7 +1204,7 @@ namespace BriraVo.ZIGBEE
                 this.m_container = new disable32KHzTestMode.Container();
                 // Opcode 22 switches off the 32 kHz clock output. The frame has no fields beyond
                 // the test header.
-                this.m_container.Opcode = 22;
+                this.m_container.Opcode = (byte)TestOpcode.DISABLE_32KHZ_TEST_MODE_CODE;
             }
 
             public TestHeader Header

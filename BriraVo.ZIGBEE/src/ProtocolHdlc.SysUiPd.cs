@@ -53,7 +53,7 @@ namespace BriraVo.ZIGBEE
             /// The address byte 0x04 marks system frames. UiHeader uses 0x00 and PhyHeader uses 2,
             /// so this default decides which group the chip routes the frame to.
             /// </summary>
-            byte m_address = 0x04;
+            byte m_address = (byte)Address.ADDR_SYS;
             byte m_control = 0x00;
             byte m_opcode;
         }
@@ -106,8 +106,8 @@ namespace BriraVo.ZIGBEE
             public SysResetRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0;
-                m_container.Data.Code = 1;
+                m_container.Opcode = (byte)SysOpcode.SYS_RESET_OPCODE;
+                m_container.Data.Code = (byte)ResetCode.RESET_CORTEX;
             }
 
             /// <summary>
@@ -191,7 +191,7 @@ namespace BriraVo.ZIGBEE
             {
                 m_container = new Container();
                 // Opcode 1 selects status. There is no payload.
-                m_container.Opcode = 1;
+                m_container.Opcode = (byte)SysOpcode.SYS_STAT_OPCODE;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -336,8 +336,7 @@ namespace BriraVo.ZIGBEE
             public SysVersionRequest()
             {
                 m_container = new Container();
-                // Opcode 2 selects version.
-                m_container.Opcode = 2;
+                m_container.Opcode = (byte)SysOpcode.SYS_VERSION_OPCODE;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -462,7 +461,7 @@ namespace BriraVo.ZIGBEE
                 m_container = new Container();
                 // The sleep opcodes are 0x10 for sleep, 0x11 for deep sleep and 0x12 for coma.
                 // None of these requests carries a payload.
-                m_container.Opcode = 0x10;
+                m_container.Opcode = (byte)SysOpcode.SYS_SLEEP_OPCODE;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -530,8 +529,7 @@ namespace BriraVo.ZIGBEE
             public SysDeepSleepRequest()
             {
                 m_container = new Container();
-                // This is the deep sleep opcode, which follows sleep at 0x10.
-                m_container.Opcode = 0x11;
+                m_container.Opcode = (byte)SysOpcode.SYS_DEEPSLEEP_OPCODE;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -599,8 +597,7 @@ namespace BriraVo.ZIGBEE
             public SysComaRequest()
             {
                 m_container = new Container();
-                // This is the coma opcode, the third of the sleep-mode commands.
-                m_container.Opcode = 0x12;
+                m_container.Opcode = (byte)SysOpcode.SYS_COMA_OPCODE;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -705,7 +702,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            byte m_address = 0x00;
+            byte m_address = (byte)Address.ADDR_UI;
             byte m_control = 0x00;
             byte m_opcode;
         }
@@ -787,7 +784,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            byte m_address = 2;
+            byte m_address = (byte)Address.ADDR_PHY;
             byte m_control = 0x00;
             byte m_opcode;
         }
@@ -832,7 +829,7 @@ namespace BriraVo.ZIGBEE
             public PdDataRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x01;
+                m_container.Opcode = (byte)PhyOpcode.PD_DATA_OPCODE;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -1115,7 +1112,7 @@ namespace BriraVo.ZIGBEE
             public PlmeCcaRequest()
             {
                 m_container = new Container();
-                m_container.Opcode = 0x03;
+                m_container.Opcode = (byte)PhyOpcode.PLME_CCA_OPCODE;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
@@ -1229,7 +1226,7 @@ namespace BriraVo.ZIGBEE
             {
                 m_container = new Container();
                 // Opcode 0x04 selects the energy detection request, again header only.
-                m_container.Opcode = 0x04;
+                m_container.Opcode = (byte)PhyOpcode.PLME_ED_OPCODE;
             }
             
             public override void BytesToStruct(ref byte[] rawData)
@@ -1362,7 +1359,7 @@ namespace BriraVo.ZIGBEE
                 m_container = new Container();
                 // Opcode 0x05 selects the PLME-GET request. PibAttribute is the one byte sent
                 // after the header and chooses the attribute to read.
-                m_container.Opcode = 0x05;
+                m_container.Opcode = (byte)PhyOpcode.PLME_GET_OPCODE;
             }
 
             public override void BytesToStruct(ref byte[] rawData)
