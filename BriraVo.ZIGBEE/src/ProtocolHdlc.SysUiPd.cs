@@ -1010,18 +1010,18 @@ namespace BriraVo.ZIGBEE
             {
                 // The fixed part of an indication is the header, PsduLength and PpduLinkQuality.
                 // Everything after it in rawData is PSDU payload.
-                int m_DataLength = Marshal.SizeOf(typeof(DataContainer)) - ProtocolHdlc.SduLength;
+                int fixedLength = Marshal.SizeOf(typeof(DataContainer)) - ProtocolHdlc.SduLength;
                 // Only the fixed part is read as a structure, so frames of any payload length can
-                // be parsed. rawData must be at least m_DataLength bytes long, or the copy below
+                // be parsed. rawData must be at least fixedLength bytes long, or the copy below
                 // throws.
-                byte[] m_rawData = new byte[m_DataLength];
-                Array.Copy(rawData, m_rawData, m_rawData.Length);
-                this.m_dataContainer = FixedPartToStruct<DataContainer>(m_rawData);
+                byte[] fixedPart = new byte[fixedLength];
+                Array.Copy(rawData, fixedPart, fixedPart.Length);
+                this.m_dataContainer = FixedPartToStruct<DataContainer>(fixedPart);
                 // The payload length comes from the frame size, not from the PsduLength byte. For
                 // example, with a 12-byte rawData and a 5-byte fixed part, Psdu gets 7 bytes
                 // whatever PsduLength says.
-                this.Data.Psdu = new byte[rawData.Length - m_rawData.Length];
-                Array.Copy(rawData, m_rawData.Length, this.Data.Psdu, 0, rawData.Length - m_rawData.Length);
+                this.Data.Psdu = new byte[rawData.Length - fixedPart.Length];
+                Array.Copy(rawData, fixedPart.Length, this.Data.Psdu, 0, rawData.Length - fixedPart.Length);
                 // This is a shared count of parsed indications, and ToString prints it. It goes up
                 // once per BytesToStruct call, not per instance created.
                 ProtocolHdlc.PdDataIndicationCounter++;
