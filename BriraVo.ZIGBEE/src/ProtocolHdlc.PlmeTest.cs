@@ -88,8 +88,7 @@ namespace BriraVo.ZIGBEE
             {
                 // Status is used as a key into PhyEnumeration, so a status code with no entry
                 // there makes ToString fail rather than print the raw number.
-                object[] args = new object[] { ProtocolHdlc.PhyEnumeration[this.Data.Status], this.Data.PibAttribute, BitConverter.ToString(this.Data.PibAttributeValue) };
-                return string.Format("PHY Get Confirmation: status {0}, PIB Attribute 0x{1:X2}, PibAttributeValue {2}", args);
+                return string.Format("PHY Get Confirmation: status {0}, PIB Attribute 0x{1:X2}, PibAttributeValue {2}", ProtocolHdlc.PhyEnumeration[this.Data.Status], this.Data.PibAttribute, BitConverter.ToString(this.Data.PibAttributeValue));
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -198,7 +197,7 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                return string.Format("PHY Set Request", new object[0]);
+                return string.Format("PHY Set Request");
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -278,8 +277,7 @@ namespace BriraVo.ZIGBEE
             {
                 // The attribute id is printed as uppercase hex without padding, so 0x5 shows as
                 // "0x5" and not "0x05".
-                object[] args = new object[] { ProtocolHdlc.PhyEnumeration[this.Data.Status], this.Data.PibAttribute.ToString("X") };
-                return string.Format("PHY Set Confirmation: status {0}, PIB Attribute 0x{1}", args);
+                return string.Format("PHY Set Confirmation: status {0}, PIB Attribute 0x{1}", ProtocolHdlc.PhyEnumeration[this.Data.Status], this.Data.PibAttribute.ToString("X"));
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -355,7 +353,7 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                return string.Format("PLME-SET-TRX-STATE Request", new object[0]);
+                return string.Format("PLME-SET-TRX-STATE Request");
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -887,7 +885,7 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                return string.Format("Enable 32MHz Clock Test Mode", new object[0]);
+                return string.Format("Enable 32MHz Clock Test Mode");
             }
 
             /// <summary>
@@ -949,7 +947,7 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                return string.Format("----------- Enable 32MHz Clock Out to DIO in Test Mode successful----------- \n ", new object[0]);
+                return string.Format("----------- Enable 32MHz Clock Out to DIO in Test Mode successful----------- \n ");
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -1006,7 +1004,7 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                return string.Format("Disable 32MHz Clock Out to DIO in Test Mode", new object[0]);
+                return string.Format("Disable 32MHz Clock Out to DIO in Test Mode");
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -1064,7 +1062,7 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                return string.Format("----------- Disable 32MHz Clock Out to DIO in Test Mode successful----------- \n ", new object[0]);
+                return string.Format("----------- Disable 32MHz Clock Out to DIO in Test Mode successful----------- \n ");
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -1121,7 +1119,7 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                return string.Format("Enable 32KHz Clock Test Mode", new object[0]);
+                return string.Format("Enable 32KHz Clock Test Mode");
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
@@ -1179,7 +1177,7 @@ namespace BriraVo.ZIGBEE
 
             public override string ToString()
             {
-                return string.Format("----------- Enable 32KHz Clock Out to DIO in Test Mode Successful----------- \n ", new object[0]);
+                return string.Format("----------- Enable 32KHz Clock Out to DIO in Test Mode Successful----------- \n ");
             }
 
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
