@@ -20,7 +20,7 @@ namespace BriraVo.ZIGBEE
                 /// Data is created together with the container, so a new request always has a Data
                 /// object to fill in.
                 /// </summary>
-                internal PlmeGetRequest.CData Data = new PlmeGetRequest.CData();
+                internal CData Data = new CData();
             }
         }
 
@@ -31,7 +31,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class PlmeGetConfirm : ADataSet, IPhyMessage
         {
-            private PlmeGetConfirm.DataContainer m_dataContainer;
+            private DataContainer m_dataContainer;
 
             public PhyHeader Header
             {
@@ -43,7 +43,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public PlmeGetConfirm.CData Data
+            public CData Data
             {
                 get
                 {
@@ -57,10 +57,10 @@ namespace BriraVo.ZIGBEE
                 // is taken off because the size of the Data field is counted in the marshalled
                 // size but is not sent as a fixed block. Everything after that fixed prefix is the
                 // attribute value.
-                int len = Marshal.SizeOf(typeof(PlmeGetConfirm.DataContainer)) - ProtocolHdlc.SduLength;
+                int len = Marshal.SizeOf(typeof(DataContainer)) - ProtocolHdlc.SduLength;
                 byte[] buffer = new byte[len];
                 Array.Copy(rawData, buffer, buffer.Length);
-                this.m_dataContainer = FixedPartToStruct<PlmeGetConfirm.DataContainer>(buffer);
+                this.m_dataContainer = FixedPartToStruct<DataContainer>(buffer);
                 // The value length is whatever remains after the fixed prefix. For example, with a
                 // 7-byte frame and a 5-byte prefix, the value is 2 bytes. A frame that is exactly
                 // as long as the prefix gives an empty array. A frame shorter than the prefix
@@ -73,13 +73,13 @@ namespace BriraVo.ZIGBEE
 
             public override byte[] StructToBytes()
             {
-                int len = Marshal.SizeOf(typeof(PlmeGetConfirm.DataContainer)) - ProtocolHdlc.SduLength;
+                int len = Marshal.SizeOf(typeof(DataContainer)) - ProtocolHdlc.SduLength;
                 // The encoded size is the fixed prefix plus the current value length.
                 // PibAttributeValue must be set before this call, or the Length access throws.
                 byte[] bytes = new byte[len + this.Data.PibAttributeValue.Length];
                 // The marshalled image can be longer than len. Only its first len bytes are kept,
                 // so the marshalled Data field is overwritten by the real value bytes that follow.
-                Array.Copy(ADataSet.StructToBytes<PlmeGetConfirm.DataContainer>(this.m_dataContainer), bytes, len);
+                Array.Copy(StructToBytes<DataContainer>(this.m_dataContainer), bytes, len);
                 Array.Copy(this.Data.PibAttributeValue, 0, bytes, len, bytes.Length - len);
                 return bytes;
             }
@@ -134,7 +134,7 @@ namespace BriraVo.ZIGBEE
                 /// Data is not initialized here; BytesToStruct assigns the whole container, so Data
                 /// exists only after a frame has been decoded.
                 /// </summary>
-                internal PlmeGetConfirm.CData Data;
+                internal CData Data;
             }
         }
 
@@ -145,7 +145,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class PlmeSetRequest : ADataSet, IPhyMessage
         {
-            private ProtocolHdlc.PlmeSetRequest.Container m_container;
+            private Container m_container;
 
             /// <summary>
             /// The container and its Data are created here so that the caller can fill in
@@ -154,7 +154,7 @@ namespace BriraVo.ZIGBEE
             /// </summary>
             public PlmeSetRequest()
             {
-                this.m_container = new ProtocolHdlc.PlmeSetRequest.Container();
+                this.m_container = new Container();
                 this.m_container.Opcode=(byte)PhyOpcode.PLME_SET_OPCODE;
             }
 
@@ -166,7 +166,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public PlmeSetRequest.CData Data
+            public CData Data
             {
                 get
                 {
@@ -178,7 +178,7 @@ namespace BriraVo.ZIGBEE
             {
                 // Decoding goes only through the fixed-size marshaller, so no trailing value bytes
                 // are split out here. The variable-length value is handled only when encoding.
-                this.m_container = ADataSet.BytesToStruct<PlmeSetRequest.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
@@ -186,11 +186,11 @@ namespace BriraVo.ZIGBEE
                 // This uses the same prefix arithmetic as PlmeGetConfirm.StructToBytes. The header
                 // and attribute id are marshalled, and the attribute value is appended after them
                 // at its actual length.
-                int len = Marshal.SizeOf(typeof(PlmeSetRequest.Container)) - ProtocolHdlc.SduLength;
+                int len = Marshal.SizeOf(typeof(Container)) - ProtocolHdlc.SduLength;
                 // PibAttributeValue is never assigned by the constructor, so a caller must set it
                 // before encoding, or this line throws.
                 byte[] bytes = new byte[len + this.Data.PibAttributeValue.Length];
-                Array.Copy(ADataSet.StructToBytes<PlmeSetRequest.Container>(this.m_container), bytes, len);
+                Array.Copy(StructToBytes<Container>(this.m_container), bytes, len);
                 Array.Copy(this.Data.PibAttributeValue, 0, bytes, len, this.Data.PibAttributeValue.Length);
                 return bytes;
             }
@@ -234,7 +234,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : PhyHeader
             {
-                internal PlmeSetRequest.CData Data = new PlmeSetRequest.CData();
+                internal CData Data = new CData();
             }
         }
 
@@ -245,7 +245,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class PlmeSetConfirm : ADataSet, IPhyMessage
         {
-            private PlmeSetConfirm.Container m_container;
+            private Container m_container;
 
             public PhyHeader Header
             {
@@ -255,7 +255,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public PlmeSetConfirm.CData Data
+            public CData Data
             {
                 get
                 {
@@ -265,12 +265,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<PlmeSetConfirm.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<PlmeSetConfirm.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -306,7 +306,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : PhyHeader
             {
-                internal PlmeSetConfirm.CData Data;
+                internal CData Data;
             }
         }
 
@@ -316,7 +316,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class PlmeSetTrxStateRequest : ADataSet, IPhyMessage
         {
-            private ProtocolHdlc.PlmeSetTrxStateRequest.Container m_container;
+            private Container m_container;
 
             /// <summary>
             /// Opcode 0x7 identifies the state-change request. Data is created with the container,
@@ -324,7 +324,7 @@ namespace BriraVo.ZIGBEE
             /// </summary>
             public PlmeSetTrxStateRequest()
             {
-                this.m_container = new ProtocolHdlc.PlmeSetTrxStateRequest.Container();
+                this.m_container = new Container();
                 this.m_container.Opcode=(byte)PhyOpcode.PLME_SET_TRX_STATE_OPCODE;
             }
 
@@ -333,7 +333,7 @@ namespace BriraVo.ZIGBEE
                 get {return this.m_container; }
             }
 
-            public PlmeSetTrxStateRequest.CData Data
+            public CData Data
             {
                 get { return this.m_container.Data; }
                 // Assigning null here leaves the container without Data, and encoding that
@@ -343,12 +343,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<PlmeSetTrxStateRequest.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<PlmeSetTrxStateRequest.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -377,7 +377,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : PhyHeader
             {
-                internal PlmeSetTrxStateRequest.CData Data = new PlmeSetTrxStateRequest.CData();
+                internal CData Data = new CData();
             }
         }
 
@@ -387,7 +387,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class PlmeSetTrxStateConfirm : ADataSet, IPhyMessage
         {
-            private PlmeSetTrxStateConfirm.Container m_container;
+            private Container m_container;
 
             public PhyHeader Header
             {
@@ -397,7 +397,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public PlmeSetTrxStateConfirm.CData Data
+            public CData Data
             {
                 get
                 {
@@ -407,12 +407,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<PlmeSetTrxStateConfirm.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<PlmeSetTrxStateConfirm.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -439,7 +439,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : PhyHeader
             {
-                internal PlmeSetTrxStateConfirm.CData Data;
+                internal CData Data;
             }
         }
 
@@ -450,7 +450,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class PhyErrorMessage : ADataSet, IPhyMessage
         {
-            private PhyErrorMessage.Container m_container;
+            private Container m_container;
 
             public PhyHeader Header
             {
@@ -470,12 +470,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<PhyErrorMessage.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<PhyErrorMessage.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -527,7 +527,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class TestErrorMessage : ADataSet, ITestMessage
         {
-            private TestErrorMessage.Container m_container;
+            private Container m_container;
 
             public TestHeader Header
             {
@@ -547,12 +547,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<TestErrorMessage.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<TestErrorMessage.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -574,11 +574,11 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class TestLLRegReadRequest : ADataSet, ITestMessage
         {
-            private TestLLRegReadRequest.Container m_container;
+            private Container m_container;
 
             public TestLLRegReadRequest()
             {
-                this.m_container = new TestLLRegReadRequest.Container();
+                this.m_container = new Container();
                 // Opcode 1 marks a register read. Data is still sent, and it stays 0 unless the
                 // caller sets it.
                 this.m_container.Opcode = (byte)TestOpcode.LL_REGISTER_RD_CODE;
@@ -618,12 +618,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<TestLLRegReadRequest.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<TestLLRegReadRequest.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -650,11 +650,11 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class TestLLRegWriteRequest : ADataSet, ITestMessage
         {
-            private TestLLRegWriteRequest.Container m_container;
+            private Container m_container;
 
             public TestLLRegWriteRequest()
             {
-                this.m_container = new TestLLRegWriteRequest.Container();
+                this.m_container = new Container();
                 this.m_container.Opcode = (byte)TestOpcode.LL_REGISTER_WR_CODE;
             }
 
@@ -692,12 +692,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<TestLLRegWriteRequest.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<TestLLRegWriteRequest.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -720,7 +720,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class TestLLRegReadConfirm : ADataSet, ITestMessage
         {
-            private TestLLRegReadConfirm.Container m_container;
+            private Container m_container;
 
             public TestHeader Header
             {
@@ -756,12 +756,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<TestLLRegReadConfirm.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<TestLLRegReadConfirm.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -783,7 +783,7 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class TestLLRegWriteConfirm : ADataSet, ITestMessage
         {
-            private TestLLRegWriteConfirm.Container m_container;
+            private Container m_container;
 
             public TestHeader Header
             {
@@ -819,12 +819,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<TestLLRegWriteConfirm.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<TestLLRegWriteConfirm.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -847,11 +847,11 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class enable32MHzTestMode : ADataSet, ITestMessage
         {
-            private enable32MHzTestMode.Container m_container;
+            private Container m_container;
 
             public enable32MHzTestMode()
             {
-                this.m_container = new enable32MHzTestMode.Container();
+                this.m_container = new Container();
                 // The confirm that follows uses the same opcode, 19, so the opcode alone does not
                 // tell a request from its confirm.
                 this.m_container.Opcode = (byte)TestOpcode.ENABLE_32MHZ_TEST_MODE_CODE;
@@ -865,7 +865,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public enable32MHzTestMode.CData Data
+            public CData Data
             {
                 get
                 {
@@ -875,12 +875,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<enable32MHzTestMode.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<enable32MHzTestMode.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -900,7 +900,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : TestHeader
             {
-                internal enable32MHzTestMode.CData Data = new enable32MHzTestMode.CData();
+                internal CData Data = new CData();
             }
         }
 
@@ -911,11 +911,11 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class enable32MHzTestModeConfirm : ADataSet, ITestMessage
         {
-            private enable32MHzTestModeConfirm.Container m_container;
+            private Container m_container;
 
             public enable32MHzTestModeConfirm()
             {
-                this.m_container = new enable32MHzTestModeConfirm.Container();
+                this.m_container = new Container();
                 this.m_container.Opcode = (byte)TestOpcode.ENABLE_32MHZ_TEST_MODE_CODE;
             }
 
@@ -927,7 +927,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-             public enable32MHzTestModeConfirm.CData Data
+             public CData Data
             {
                 get
                 {
@@ -937,12 +937,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<enable32MHzTestModeConfirm.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<enable32MHzTestModeConfirm.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -958,7 +958,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : TestHeader
             {
-                internal enable32MHzTestModeConfirm.CData Data = new enable32MHzTestModeConfirm.CData();
+                internal CData Data = new CData();
             }
         }
 
@@ -968,11 +968,11 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class disable32MHzTestMode : ADataSet, ITestMessage
         {
-            private disable32MHzTestMode.Container m_container;
+            private Container m_container;
 
              public disable32MHzTestMode()
             {
-                this.m_container = new disable32MHzTestMode.Container();
+                this.m_container = new Container();
                 this.m_container.Opcode = (byte)TestOpcode.DISABLE_32MHZ_TEST_MODE_CODE;
             }
 
@@ -984,7 +984,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public disable32MHzTestMode.CData Data
+            public CData Data
             {
                 get
                 {
@@ -994,12 +994,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<disable32MHzTestMode.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<disable32MHzTestMode.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -1015,7 +1015,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : TestHeader
             {
-                internal disable32MHzTestMode.CData Data = new disable32MHzTestMode.CData();
+                internal CData Data = new CData();
             }
         }
 
@@ -1026,11 +1026,11 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class disable32MHzTestModeConfirm : ADataSet, ITestMessage
         {
-            private disable32MHzTestModeConfirm.Container m_container;
+            private Container m_container;
 
               public disable32MHzTestModeConfirm()
             {
-                this.m_container = new disable32MHzTestModeConfirm.Container();
+                this.m_container = new Container();
                 this.m_container.Opcode = (byte)TestOpcode.DISABLE_32MHZ_TEST_MODE_CODE;
             }
 
@@ -1042,7 +1042,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public disable32MHzTestModeConfirm.CData Data
+            public CData Data
             {
                 get
                 {
@@ -1052,12 +1052,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<disable32MHzTestModeConfirm.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<disable32MHzTestModeConfirm.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -1073,7 +1073,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : TestHeader
             {
-                internal disable32MHzTestModeConfirm.CData Data = new disable32MHzTestModeConfirm.CData();
+                internal CData Data = new CData();
             }
         }
 
@@ -1083,11 +1083,11 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class enable32KHzTestMode : ADataSet, ITestMessage
         {
-            private enable32KHzTestMode.Container m_container;
+            private Container m_container;
 
             public enable32KHzTestMode()
             {
-                this.m_container = new enable32KHzTestMode.Container();
+                this.m_container = new Container();
                 this.m_container.Opcode = (byte)TestOpcode.ENABLE_32KHZ_TEST_MODE_CODE;
             }
 
@@ -1099,7 +1099,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public enable32KHzTestMode.CData Data
+            public CData Data
             {
                 get
                 {
@@ -1109,12 +1109,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<enable32KHzTestMode.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<enable32KHzTestMode.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -1130,7 +1130,7 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : TestHeader
             {
-                internal enable32KHzTestMode.CData Data = new enable32KHzTestMode.CData();
+                internal CData Data = new CData();
             }
         }
 
@@ -1141,11 +1141,11 @@ namespace BriraVo.ZIGBEE
         [Serializable]
         public class enable32KHzTestModeConfirm : ADataSet, ITestMessage
         {
-            private enable32KHzTestModeConfirm.Container m_container;
+            private Container m_container;
 
             public enable32KHzTestModeConfirm()
             {
-                this.m_container = new enable32KHzTestModeConfirm.Container();
+                this.m_container = new Container();
                 this.m_container.Opcode = (byte)TestOpcode.ENABLE_32KHZ_TEST_MODE_CODE;
             }
 
@@ -1157,7 +1157,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public enable32KHzTestModeConfirm.CData Data
+            public CData Data
             {
                 get
                 {
@@ -1167,12 +1167,12 @@ namespace BriraVo.ZIGBEE
 
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<enable32KHzTestModeConfirm.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<enable32KHzTestModeConfirm.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
 
             public override string ToString()
@@ -1188,18 +1188,18 @@ namespace BriraVo.ZIGBEE
             [Serializable, StructLayout(LayoutKind.Sequential, Pack=1)]
             private class Container : TestHeader
             {
-                internal enable32KHzTestModeConfirm.CData Data = new enable32KHzTestModeConfirm.CData();
+                internal CData Data = new CData();
             }
         }
 
         [Serializable]
         public partial class disable32KHzTestMode : ADataSet, ITestMessage
         {
-            private disable32KHzTestMode.Container m_container;
+            private Container m_container;
 
             public disable32KHzTestMode()
             {
-                this.m_container = new disable32KHzTestMode.Container();
+                this.m_container = new Container();
                 // Opcode 22 switches off the 32 kHz clock output. The frame has no fields beyond
                 // the test header.
                 this.m_container.Opcode = (byte)TestOpcode.DISABLE_32KHZ_TEST_MODE_CODE;
@@ -1213,7 +1213,7 @@ namespace BriraVo.ZIGBEE
                 }
             }
 
-            public disable32KHzTestMode.CData Data
+            public CData Data
             {
                 get
                 {
@@ -1227,12 +1227,12 @@ namespace BriraVo.ZIGBEE
             /// </summary>
             public override void BytesToStruct(ref byte[] rawData)
             {
-                this.m_container = ADataSet.BytesToStruct<disable32KHzTestMode.Container>(ref rawData);
+                this.m_container = BytesToStruct<Container>(ref rawData);
             }
 
             public override byte[] StructToBytes()
             {
-                return ADataSet.StructToBytes<disable32KHzTestMode.Container>(this.m_container);
+                return StructToBytes<Container>(this.m_container);
             }
         }
     }
