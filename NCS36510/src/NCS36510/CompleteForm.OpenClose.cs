@@ -9,7 +9,7 @@ namespace NCS36510
     public partial class CompleteForm : Form
     {
         private Ncs36510SerialPort usbPort;
-        private Logger add = new Logger();
+        private Logger logger = new Logger();
 
         public CompleteForm()
         {
@@ -54,7 +54,7 @@ namespace NCS36510
             }
             catch (Exception e)
             {
-                add.log(e);
+                logger.log(e);
             }
             Application.Exit();
         }

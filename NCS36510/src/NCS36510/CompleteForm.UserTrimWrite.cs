@@ -42,7 +42,7 @@ namespace NCS36510
                 catch (Exception e)
                 {
                     userTrimResponse = "The board did not confirm the user trim.";
-                    @add.log(e);
+                    logger.log(e);
                 }
             });
             return await result;

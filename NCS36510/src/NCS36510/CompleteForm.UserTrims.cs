@@ -89,7 +89,7 @@ namespace NCS36510
                 }
                 catch
                 {
-                    @add.log("ERROR in Trim type: ");
+                    logger.log("ERROR in Trim type: ");
                     // Returning here still completes the inner task normally, so callers go on and
                     // read the previous userTrimValue.
                     return;
@@ -119,7 +119,7 @@ namespace NCS36510
                     // On a timeout or a port error userTrimValue is emptied, so no field shows an
                     // earlier value, and the inner task still runs to completion.
                     userTrimValue = "";
-                    @add.log(e);
+                    logger.log(e);
                 }
             });
             return await result;

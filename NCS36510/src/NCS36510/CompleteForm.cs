@@ -52,7 +52,7 @@ namespace NCS36510
             }
             catch (Exception e)
             {
-                @add.log(e.ToString());
+                logger.log(e.ToString());
                 return;
             }
             FlashFibWriteRequest fibWriteRequest = new FlashFibWriteRequest();
@@ -71,7 +71,7 @@ namespace NCS36510
             }
             catch (TimeoutException e)
             {
-                @add.log("Timeout on setFibCommand");
+                logger.log("Timeout on setFibCommand");
             }
             catch (OperationCanceledException e)
             {
@@ -83,7 +83,7 @@ namespace NCS36510
             }
             catch (Exception e)
             {
-                @add.log(e);
+                logger.log(e);
             }
         }
 
@@ -114,7 +114,7 @@ namespace NCS36510
             {
                 DialogResult result2 = MessageBox.Show("The bin file provided can not be accesed, your program will now close.", "FileAcessError", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                @add.log(e);
+                logger.log(e);
                 usbPort.m_zbdev.zPort.Rts = 0;
                 this.closeProgram();
                 return;
@@ -132,7 +132,7 @@ namespace NCS36510
             {
                 DialogResult result2 = MessageBox.Show("Failed to read from the bin file provided, your program will now close.", "FileReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 usbPort.m_zbdev.zPort.Rts = 0;
-                @add.log(e.ToString());
+                logger.log(e.ToString());
                 this.closeProgram();
                 return;
             }
@@ -146,7 +146,7 @@ namespace NCS36510
                 // Unlike the other failures, this path keeps the program open.
                 DialogResult result2 = MessageBox.Show("Flash Address was not read properly, your program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 usbPort.m_zbdev.zPort.Rts = 0;
-                @add.log(e.ToString());
+                logger.log(e.ToString());
                 theFileStream.Close();
                 return;
             }
@@ -178,7 +178,7 @@ namespace NCS36510
                             theFileStream.Close();
                             DialogResult result2 = MessageBox.Show("An Error occured during flashing your board, the program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             usbPort.m_zbdev.zPort.Rts = 0;
-                            @add.log(e.ToString());
+                            logger.log(e.ToString());
                             this.closeProgram();
                             return;
                         }
@@ -213,7 +213,7 @@ namespace NCS36510
                             theFileStream.Close();
                             DialogResult result2 = MessageBox.Show("An Error occured during flashing your board, the program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             usbPort.m_zbdev.zPort.Rts = 0;
-                            @add.log(e.ToString());
+                            logger.log(e.ToString());
                             this.closeProgram();
                             return;
                         }
@@ -273,7 +273,7 @@ namespace NCS36510
                         theFileStream.Close();
                         DialogResult result2 = MessageBox.Show("An Error occured during flashing your board, the porgram will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         usbPort.m_zbdev.zPort.Rts = 0;
-                        @add.log(e.ToString());
+                        logger.log(e.ToString());
                         this.closeProgram();
                         return;
                     }
@@ -283,7 +283,7 @@ namespace NCS36510
                     theFileStream.Close();
                     DialogResult result2 = MessageBox.Show("An Error occured during flashing your board, the porgram will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     usbPort.m_zbdev.zPort.Rts = 0;
-                    @add.log(e.ToString());
+                    logger.log(e.ToString());
                     this.closeProgram();
                     return;
                 }

@@ -14,7 +14,7 @@ namespace ncs36510SerialPorts {
     public class Ncs36510SerialPort {
 
         public SerialPort phyPort;
-        public Logging.Logger add; //add logger
+        public Logger logger;
         public Port MacPort;
         public string phyPortName = "", macPortName = "";
         public Int32 baudRate = 38400;
@@ -38,7 +38,7 @@ namespace ncs36510SerialPorts {
         /// findPhyPort replaces it with a new named instance.
         /// </summary>
         public Ncs36510SerialPort() {
-            add = new Logger();
+            logger = new Logger();
             phyPort = new SerialPort();
             phyPort.BaudRate = baudRate;
             // Set Default Parity bits
@@ -101,7 +101,7 @@ namespace ncs36510SerialPorts {
                 return data;
             }
             catch (TimeoutException) {
-                add.log("Timeout on confirm reception");
+                logger.log("Timeout on confirm reception");
             }
             catch (OperationCanceledException) {
             }
@@ -109,7 +109,7 @@ namespace ncs36510SerialPorts {
                 //This exeption is thown after the operation gets cancelled with the token
             }
             catch (Exception eX) {
-                add.log("Unexpected error: " + eX.Message);
+                logger.log("Unexpected error: " + eX.Message);
             }
             // This fixed text holds none of the markers findMacPort looks for, so a failed status
             // read never counts as found.
@@ -145,7 +145,7 @@ namespace ncs36510SerialPorts {
                     // This stores the 0x30FF reply that findMacPort later compares against to
                     // recognise the same board.
                     macPortAddress = macPortGet("30ff");
-                    add.log(macPortAddress);
+                    logger.log(macPortAddress);
                     return true;
                 }
                 else if (phyOpenState && !macOpenState) {
@@ -160,7 +160,7 @@ namespace ncs36510SerialPorts {
                 // The exception thrown below carries no message, so callers read the bootloader
                 // status from errorMessage.
                 errorMessage = "Your board is in an invalid state please try to disconnect and re-connect your board and then try agian. If the problem persists contact the factory. \n Blstat: " + BootloaderStatus();
-                add.log(errorMessage);
+                logger.log(errorMessage);
                 throw new InvalidOperationException();
             }
 
@@ -188,7 +188,7 @@ namespace ncs36510SerialPorts {
                         
                     }
             } catch (Exception ex) {
-                add.log(ex.ToString());
+                logger.log(ex.ToString());
                 return "not found";
             }
             
@@ -218,7 +218,7 @@ namespace ncs36510SerialPorts {
                         
                     }
             } catch (Exception ex) {
-                add.log(ex.ToString());
+                logger.log(ex.ToString());
                 return "not found";
             }
             
@@ -300,7 +300,7 @@ namespace ncs36510SerialPorts {
 
             }
             catch (Exception ex) {
-                add.log(ex.ToString());
+                logger.log(ex.ToString());
                 return false;
             }
         }
@@ -334,7 +334,7 @@ namespace ncs36510SerialPorts {
 
             }
             catch (Exception ex) {
-                add.log(ex.ToString());
+                logger.log(ex.ToString());
                 return false;
             }
         }
@@ -419,7 +419,7 @@ namespace ncs36510SerialPorts {
                     m_zbdev.zPort.Rts = val;
             }
             catch (Exception ex) {
-                add.log(ex.ToString());
+                logger.log(ex.ToString());
                 return "ERROR";
             }
 
@@ -462,7 +462,7 @@ namespace ncs36510SerialPorts {
                 await m_zbdev.zPort.ReceiveAsync(1000, typeof(enable32MHzTestModeConfirm), false, token);
             }
             catch (TimeoutException) {
-                add.log("Timeout on confirm reception");
+                logger.log("Timeout on confirm reception");
             }
             catch (OperationCanceledException) {
             }
@@ -470,7 +470,7 @@ namespace ncs36510SerialPorts {
                 //This exeption is thown after the operation gets cancelled with the token
             }
             catch (Exception eX) {
-                add.log("Unexpected error: " + eX.Message);
+                logger.log("Unexpected error: " + eX.Message);
             }
 
         }
@@ -488,7 +488,7 @@ namespace ncs36510SerialPorts {
                 await m_zbdev.zPort.ReceiveAsync(1000, typeof(enable32KHzTestModeConfirm), false, token);
             }
             catch (TimeoutException) {
-                add.log("Timeout on confirm reception");
+                logger.log("Timeout on confirm reception");
             }
             catch (OperationCanceledException) {
             }
@@ -496,7 +496,7 @@ namespace ncs36510SerialPorts {
                 //This exeption is thown after the operation gets cancelled with the token
             }
             catch (Exception eX) {
-                add.log("Unexpected error: " + eX.Message);
+                logger.log("Unexpected error: " + eX.Message);
             }
 
         }
@@ -514,7 +514,7 @@ namespace ncs36510SerialPorts {
                 await m_zbdev.zPort.ReceiveAsync(1000, typeof(disable32MHzTestModeConfirm), false, token);
             }
             catch (TimeoutException) {
-                add.log("Timeout on confirm reception");
+                logger.log("Timeout on confirm reception");
             }
             catch (OperationCanceledException) {
             }
@@ -522,7 +522,7 @@ namespace ncs36510SerialPorts {
                 //This exeption is thown after the operation gets cancelled with the token
             }
             catch (Exception eX) {
-                add.log("Unexpected error: " + eX.Message);
+                logger.log("Unexpected error: " + eX.Message);
             }
 
         }
@@ -540,7 +540,7 @@ namespace ncs36510SerialPorts {
                 await m_zbdev.zPort.ReceiveAsync(1000, typeof(disable32KHzTestModeConfirm), false, token);
             }
             catch (TimeoutException) {
-                add.log("Timeout on confirm reception");
+                logger.log("Timeout on confirm reception");
             }
             catch (OperationCanceledException) {
             }
@@ -548,7 +548,7 @@ namespace ncs36510SerialPorts {
                 //This exeption is thown after the operation gets cancelled with the token
             }
             catch (Exception eX) {
-                add.log("Unexpected error: " + eX.Message);
+                logger.log("Unexpected error: " + eX.Message);
             }
 
         }
@@ -578,7 +578,7 @@ namespace ncs36510SerialPorts {
                     }
                 }
                 catch {
-                    add.log("ERROR: illegal value entered.");
+                    logger.log("ERROR: illegal value entered.");
                     return;
                 }
             }
@@ -593,7 +593,7 @@ namespace ncs36510SerialPorts {
                 await m_zbdev.zPort.ReceiveAnyAsync(5000, new[] { confirm, typeof(set32MHzTrimTestModeConfirm) }, false, token);
             }
             catch (TimeoutException) {
-                add.log("Timeout on set32MHzTrimTestmode");
+                logger.log("Timeout on set32MHzTrimTestmode");
             }
 
         }
@@ -619,7 +619,7 @@ namespace ncs36510SerialPorts {
                     }
                 }
                 catch {
-                    add.log("ERROR: illegal value entered.");
+                    logger.log("ERROR: illegal value entered.");
                     return;
                 }
             }
@@ -632,7 +632,7 @@ namespace ncs36510SerialPorts {
                 await m_zbdev.zPort.ReceiveAnyAsync(5000, new[] { confirm, typeof(set32KHzTrimTestModeConfirm) }, false, token);
             }
             catch (TimeoutException) {
-                add.log("Timeout on set32KHzTrimTestmode");
+                logger.log("Timeout on set32KHzTrimTestmode");
             }
 
         }
@@ -652,13 +652,13 @@ namespace ncs36510SerialPorts {
                 // The newline probe is sent but kept out of the log. A null string is not logged,
                 // and the write failure it causes is logged instead.
                 if(s != null && s != "\n\n")
-                    add.log(s);
+                    logger.log(s);
                     
                 phyPort.Write(s);
 
             }
             catch (Exception ex) {
-                add.log(ex.ToString());
+                logger.log(ex.ToString());
             }
 
         }
@@ -669,7 +669,7 @@ namespace ncs36510SerialPorts {
                 phyPort.DiscardOutBuffer();
             }
             catch (Exception ex) {
-                add.log(ex.ToString());
+                logger.log(ex.ToString());
             }
         }
 
