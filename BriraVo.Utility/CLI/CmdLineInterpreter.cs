@@ -63,8 +63,7 @@ namespace BriraVo.Utility.CLI
             if (userCommand.ContainsKey(name))
                 throw new CExceptionAlreadydefined(name);
 
-            Cmd CurrentCommand = new Cmd(name,methodToCall,tip);
-            userCommand.Add(name, CurrentCommand);
+            userCommand.Add(name, new Cmd(name,methodToCall,tip));
 
         }
 
@@ -155,10 +154,9 @@ namespace BriraVo.Utility.CLI
 
             }
 
-            Token[] tokens = tokenParameters.ToArray();
             // The full original line goes in as well, so a command can reread text the tokens
             // lost, such as comments.
-            return currentCommand.execute(this,tokens,commandString);
+            return currentCommand.execute(this,tokenParameters.ToArray(),commandString);
             }
 
         }

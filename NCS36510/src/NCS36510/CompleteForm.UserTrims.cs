@@ -80,7 +80,6 @@ namespace NCS36510
             Task<Task> result = Task.Factory.StartNew<Task>(async delegate
             {
                 CancellationToken token = usbPort.m_cTokenSrc.Token;
-                Type type = null;
                 byte trimType;
                 try
                 {
@@ -98,7 +97,6 @@ namespace NCS36510
                 getUserTrim.Data.trimType = trimType;
                 // Starts a new operation on the port before the request is sent.
                 usbPort.m_zbdev.zPort.NewOperation();
-                type = typeof(BriraVo.ZIGBEE.ProtocolHdlc.getUserTrim);
                 try
                 {
                     await usbPort.m_zbdev.zPort.SendAsync(getUserTrim, token);
@@ -107,12 +105,12 @@ namespace NCS36510
                     // skipped.
                     ADataSet response;
                     do
-                        response = await usbPort.m_zbdev.zPort.ReceiveAnyAsync(5000, new Type[2] { type, typeof(BriraVo.ZIGBEE.ProtocolHdlc.getUserTrimConfirm) }, false, token);
+                        response = await usbPort.m_zbdev.zPort.ReceiveAnyAsync(5000, new Type[2] { typeof(BriraVo.ZIGBEE.ProtocolHdlc.getUserTrim), typeof(BriraVo.ZIGBEE.ProtocolHdlc.getUserTrimConfirm) }, false, token);
                     while (response is BriraVo.ZIGBEE.ProtocolHdlc.getUserTrimConfirm confirm && confirm.Data.trimType != trimType);
                     // Removes the "0x" prefixes and dashes so the value reads as one run of hex
                     // digits.
                     userTrimValue = response.ToString().Replace("0x", "");
-                    userTrimValue = userTrimValue.ToString().Replace("-", "");
+                    userTrimValue = userTrimValue.Replace("-", "");
                 }
                 catch (Exception e)
                 {

@@ -112,7 +112,7 @@ namespace NCS36510
             }
             catch (Exception e)
             {
-                DialogResult result2 = MessageBox.Show("The bin file provided can not be accesed, your program will now close.", "FileAcessError", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("The bin file provided can not be accesed, your program will now close.", "FileAcessError", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 logger.log(e);
                 usbPort.m_zbdev.zPort.Rts = 0;
@@ -130,7 +130,7 @@ namespace NCS36510
             }
             catch (Exception e)
             {
-                DialogResult result2 = MessageBox.Show("Failed to read from the bin file provided, your program will now close.", "FileReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Failed to read from the bin file provided, your program will now close.", "FileReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 usbPort.m_zbdev.zPort.Rts = 0;
                 logger.log(e.ToString());
                 this.closeProgram();
@@ -144,7 +144,7 @@ namespace NCS36510
             catch (Exception e)
             {
                 // Unlike the other failures, this path keeps the program open.
-                DialogResult result2 = MessageBox.Show("Flash Address was not read properly, your program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Flash Address was not read properly, your program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 usbPort.m_zbdev.zPort.Rts = 0;
                 logger.log(e.ToString());
                 theFileStream.Close();
@@ -176,7 +176,7 @@ namespace NCS36510
                         catch (Exception e)
                         {
                             theFileStream.Close();
-                            DialogResult result2 = MessageBox.Show("An Error occured during flashing your board, the program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show("An Error occured during flashing your board, the program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             usbPort.m_zbdev.zPort.Rts = 0;
                             logger.log(e.ToString());
                             this.closeProgram();
@@ -206,12 +206,12 @@ namespace NCS36510
                             // The header address moves forward one page only after every packet of
                             // the page has been confirmed. A failed page closes the program
                             // instead of retrying.
-                            address = address + (uint)m_FlashPageSize;
+                            address = address + m_FlashPageSize;
                         }
                         catch (Exception e)
                         {
                             theFileStream.Close();
-                            DialogResult result2 = MessageBox.Show("An Error occured during flashing your board, the program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show("An Error occured during flashing your board, the program will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             usbPort.m_zbdev.zPort.Rts = 0;
                             logger.log(e.ToString());
                             this.closeProgram();
@@ -271,7 +271,7 @@ namespace NCS36510
                     catch (Exception e)
                     {
                         theFileStream.Close();
-                        DialogResult result2 = MessageBox.Show("An Error occured during flashing your board, the porgram will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show("An Error occured during flashing your board, the porgram will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         usbPort.m_zbdev.zPort.Rts = 0;
                         logger.log(e.ToString());
                         this.closeProgram();
@@ -281,7 +281,7 @@ namespace NCS36510
                 catch (Exception e)
                 {
                     theFileStream.Close();
-                    DialogResult result2 = MessageBox.Show("An Error occured during flashing your board, the porgram will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("An Error occured during flashing your board, the porgram will now close.", "FlashAddressReadError", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     usbPort.m_zbdev.zPort.Rts = 0;
                     logger.log(e.ToString());
                     this.closeProgram();

@@ -59,10 +59,9 @@ namespace ncs36510SerialPorts {
             MibMessage request = null;
             Type responseType = null;
             CancellationToken token = m_cTokenSrc.Token;
-            UInt16 oid = 0;
             // Hex text such as "30ff" becomes 0x30FF. Non-hex text throws here, outside the try,
             // and values above 0xFFFF are truncated by the cast.
-            oid = (UInt16)int.Parse(command, System.Globalization.NumberStyles.HexNumber);
+            UInt16 oid = (UInt16)int.Parse(command, System.Globalization.NumberStyles.HexNumber);
 
             try {
                 // A failed lookup makes the OID unknown, and the caller gets the error string
@@ -71,7 +70,6 @@ namespace ncs36510SerialPorts {
                 request = new MibMessage(oid);
             }
             catch {
-                request = null;
                 return "ERROR: Unknown OID.";
             }
 
@@ -80,8 +78,7 @@ namespace ncs36510SerialPorts {
                 m_zbdev.zPort.SendAsync(request, token);
                 // .Result blocks the caller until a reply arrives or the 1000 wait expires. Either
                 // the expected type or a MibErrorMessage ends the wait.
-                string data = m_zbdev.zPort.ReceiveAnyAsync(1000, new[] { responseType, typeof(MibErrorMessage) }, false, token).Result.ToString();
-                return data;
+                return m_zbdev.zPort.ReceiveAnyAsync(1000, new[] { responseType, typeof(MibErrorMessage) }, false, token).Result.ToString();
             }
             catch (TimeoutException) {
                 return "Error";
@@ -97,8 +94,7 @@ namespace ncs36510SerialPorts {
             m_zbdev.zPort.NewOperation();
             try {
                 m_zbdev.zPort.SendAsync(message, token);
-                string data = m_zbdev.zPort.ReceiveAsync(1000, confirm, false, token).Result.ToString();
-                return data;
+                return m_zbdev.zPort.ReceiveAsync(1000, confirm, false, token).Result.ToString();
             }
             catch (TimeoutException) {
                 logger.log("Timeout on confirm reception");
@@ -275,7 +271,7 @@ namespace ncs36510SerialPorts {
                     // detection errors by the bootloader
                     else if (blstatStatus.Contains("FORCED DL")) {
                         // A forced-download board is accepted only when the caller asks for it.
-                        return checkForForcedDll == true;
+                        return checkForForcedDll;
                     }
                 }
             }
@@ -320,7 +316,6 @@ namespace ncs36510SerialPorts {
                         m_zbdev.zPort.Close();
                 }
                 //if the port selected wasn't coorect try to find the correct port from the available ports on the computer
-                string[] listAvailablePorts = listAvaialablePorts();
                 foreach (string portName in listAvaialablePorts()) {
                     if (findMacPort(portName, checkForForcedDll)) {
                         macPortName = portName;
@@ -409,14 +404,12 @@ namespace ncs36510SerialPorts {
         //this function sets the RTS state for the attan fixture
         public string SetRts(uint value) {
 
-            uint val = value;
-
             try {
                 if (!m_zbdev.zPort.IsOpen) {
                     return "ERROR";
                 }
                 else
-                    m_zbdev.zPort.Rts = val;
+                    m_zbdev.zPort.Rts = value;
             }
             catch (Exception ex) {
                 logger.log(ex.ToString());
@@ -557,9 +550,7 @@ namespace ncs36510SerialPorts {
         public async void fset32MHzTrimTestMode(string parameter) {
 
             CancellationToken token = m_cTokenSrc.Token;
-            Type confirm = null;
-            string parameters = parameter;
-            char[] parameterCh = parameters.ToCharArray();
+            char[] parameterCh = parameter.ToCharArray();
             set32MHzTrimTestMode request = new set32MHzTrimTestMode();
             // The string is read as hex digit pairs from the left and stored from the last byte
             // back. For example, "1A3" gives 2 bytes: the pair "1A" goes to byte 1 as 0x1A and the
@@ -584,13 +575,12 @@ namespace ncs36510SerialPorts {
             }
 
             m_zbdev.zPort.NewOperation();
-            confirm = typeof(set32MHzTrimTestMode);
 
             try {
                 await m_zbdev.zPort.SendAsync(request, token);
                 // Either message type ends the wait. This wait is five times longer than the other
                 // exchanges here.
-                await m_zbdev.zPort.ReceiveAnyAsync(5000, new[] { confirm, typeof(set32MHzTrimTestModeConfirm) }, false, token);
+                await m_zbdev.zPort.ReceiveAnyAsync(5000, new[] { typeof(set32MHzTrimTestMode), typeof(set32MHzTrimTestModeConfirm) }, false, token);
             }
             catch (TimeoutException) {
                 logger.log("Timeout on set32MHzTrimTestmode");
@@ -602,9 +592,7 @@ namespace ncs36510SerialPorts {
         public async void fset32KHzTrimTestMode(string parameter) {
 
             CancellationToken token = m_cTokenSrc.Token;
-            Type confirm = null;
-            string parameters = parameter;
-            char[] parameterCh = parameters.ToCharArray();
+            char[] parameterCh = parameter.ToCharArray();
             set32KHzTrimTestMode request = new set32KHzTrimTestMode();
             // The digits are packed exactly as in fset32MHzTrimTestMode. For example, "1A3" gives
             // { 0x03, 0x1A }.
@@ -625,11 +613,10 @@ namespace ncs36510SerialPorts {
             }
 
             m_zbdev.zPort.NewOperation();
-            confirm = typeof(set32KHzTrimTestMode);
 
             try {
                 await m_zbdev.zPort.SendAsync(request, token);
-                await m_zbdev.zPort.ReceiveAnyAsync(5000, new[] { confirm, typeof(set32KHzTrimTestModeConfirm) }, false, token);
+                await m_zbdev.zPort.ReceiveAnyAsync(5000, new[] { typeof(set32KHzTrimTestMode), typeof(set32KHzTrimTestModeConfirm) }, false, token);
             }
             catch (TimeoutException) {
                 logger.log("Timeout on set32KHzTrimTestmode");
@@ -683,8 +670,7 @@ namespace ncs36510SerialPorts {
             if (phyPort.IsOpen) {
                 try {
                     Thread.Sleep(30);
-                    string dataReceived = phyPort.ReadLine();
-                    return dataReceived;
+                    return phyPort.ReadLine();
                 }
                 catch (Exception ex) {
                     return "";
