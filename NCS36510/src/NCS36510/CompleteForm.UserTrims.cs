@@ -93,7 +93,7 @@ namespace NCS36510
                     // read the previous userTrimValue.
                     return;
                 }
-                BriraVo.ZIGBEE.ProtocolHdlc.getUserTrim getUserTrim = new BriraVo.ZIGBEE.ProtocolHdlc.getUserTrim();
+                ProtocolHdlc.getUserTrim getUserTrim = new ProtocolHdlc.getUserTrim();
                 getUserTrim.Data.trimType = trimType;
                 // Starts a new operation on the port before the request is sent.
                 usbPort.m_zbdev.zPort.NewOperation();
@@ -105,8 +105,8 @@ namespace NCS36510
                     // skipped.
                     ADataSet response;
                     do
-                        response = await usbPort.m_zbdev.zPort.ReceiveAnyAsync(5000, new Type[2] { typeof(BriraVo.ZIGBEE.ProtocolHdlc.getUserTrim), typeof(BriraVo.ZIGBEE.ProtocolHdlc.getUserTrimConfirm) }, false, token);
-                    while (response is BriraVo.ZIGBEE.ProtocolHdlc.getUserTrimConfirm confirm && confirm.Data.trimType != trimType);
+                        response = await usbPort.m_zbdev.zPort.ReceiveAnyAsync(5000, new Type[2] { typeof(ProtocolHdlc.getUserTrim), typeof(ProtocolHdlc.getUserTrimConfirm) }, false, token);
+                    while (response is ProtocolHdlc.getUserTrimConfirm confirm && confirm.Data.trimType != trimType);
                     // Removes the "0x" prefixes and dashes so the value reads as one run of hex
                     // digits.
                     userTrimValue = response.ToString().Replace("0x", "");

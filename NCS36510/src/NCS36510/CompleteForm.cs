@@ -44,11 +44,11 @@ namespace NCS36510
             {
                 // All five fields must parse as hex before anything is sent. If any fails, the
                 // request is dropped with only a log entry and no message to the user.
-                baseAddress_value = uint.Parse(baseAddress, System.Globalization.NumberStyles.HexNumber);
-                length_value = uint.Parse(length, System.Globalization.NumberStyles.HexNumber);
-                crcRead_value = uint.Parse(crcRead, System.Globalization.NumberStyles.HexNumber);
-                version_value = uint.Parse(version, System.Globalization.NumberStyles.HexNumber);
-                checkSum_value = uint.Parse(checkSum, System.Globalization.NumberStyles.HexNumber);
+                baseAddress_value = uint.Parse(baseAddress, NumberStyles.HexNumber);
+                length_value = uint.Parse(length, NumberStyles.HexNumber);
+                crcRead_value = uint.Parse(crcRead, NumberStyles.HexNumber);
+                version_value = uint.Parse(version, NumberStyles.HexNumber);
+                checkSum_value = uint.Parse(checkSum, NumberStyles.HexNumber);
             }
             catch (Exception e)
             {
@@ -139,7 +139,7 @@ namespace NCS36510
 
             try
             {
-                address = UInt32.Parse(this.baseAddress, System.Globalization.NumberStyles.HexNumber);
+                address = UInt32.Parse(this.baseAddress, NumberStyles.HexNumber);
             }
             catch (Exception e)
             {
@@ -324,7 +324,7 @@ namespace NCS36510
                     // Value" label, and its value becomes the combo box index. Text that does not
                     // match this layout makes Substring or Parse throw.
                     value = userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 7);
-                    this.trimValueTM.SelectedIndex = (int.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                    this.trimValueTM.SelectedIndex = (int.Parse(value, NumberStyles.HexNumber));
                 }
                 // The trim selection is set before the test mode command, so the box shows the
                 // chip's current trim when it unlocks.
@@ -338,7 +338,7 @@ namespace NCS36510
                 if (userTrimValue != "")
                 {
                     value = userTrimValue.Substring(userTrimValue.IndexOf("Trim Value") + "Trim Value".Length + 7);
-                    this.trimValueTM.SelectedIndex = (int.Parse(value, System.Globalization.NumberStyles.HexNumber));
+                    this.trimValueTM.SelectedIndex = (int.Parse(value, NumberStyles.HexNumber));
                 }
                 usbPort.fenable32MHzTestMode();
             }

@@ -88,8 +88,8 @@ namespace ncs36510SerialPorts {
         // This function is used to send and receive messages from the blstat
         public string BootloaderStatus() {
             CancellationToken token = m_cTokenSrc.Token;
-            var message = new BriraVo.ZIGBEE.ProtocolHdlc.SysStatusRequest();
-            Type confirm = typeof(BriraVo.ZIGBEE.ProtocolHdlc.SysStatusConfirm);           
+            var message = new SysStatusRequest();
+            Type confirm = typeof(SysStatusConfirm);           
 
             m_zbdev.zPort.NewOperation();
             try {
