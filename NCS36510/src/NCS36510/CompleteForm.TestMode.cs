@@ -5,11 +5,11 @@ namespace NCS36510
 {
     public partial class CompleteForm : Form
     {
-        private string osscilator = "";
+        private string oscillator = "";
 
         private void oscillatorTM_CheckedChanged(object sender, EventArgs e)
         {
-            osscilator = kHzRadioTM.Checked ? "KHz" : "MHz";
+            oscillator = kHzRadioTM.Checked ? "KHz" : "MHz";
         }
 
         /// <summary>
@@ -18,9 +18,9 @@ namespace NCS36510
         /// </summary>
         private void disableTrimTM_Click(object sender, EventArgs e)
         {
-            if (osscilator == "KHz")
+            if (oscillator == "KHz")
                 usbPort.fdisable32KHzTestMode();
-            else if (osscilator == "MHz")
+            else if (oscillator == "MHz")
                 usbPort.fdisable32MHzTestMode();
             this.trimValueTM.Enabled = false;
             this.setValueTM.Enabled = false;

@@ -12,7 +12,7 @@ namespace NCS36510
     {
         private async void OscilatorsTM_Click(object sender, EventArgs e)
         {
-            if (osscilator == "KHz")
+            if (oscillator == "KHz")
             {
                 userTrimTypeSend = 1.ToString();
                 // Takes the characters at index 2 and 3 of the selected item and pads them to
@@ -24,7 +24,7 @@ namespace NCS36510
                 }
                 reportResponse();
             }
-            else if (osscilator == "MHz")
+            else if (oscillator == "MHz")
             {
                 userTrimTypeSend = 2.ToString();
                 userTrimValueSend = "000000" + trimValueTM.SelectedItem.ToString().Substring(2, 2);

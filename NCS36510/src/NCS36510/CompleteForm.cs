@@ -192,8 +192,8 @@ namespace NCS36510
                             while (max-- > 0)
                             {
 
-                                ADataSet confrimWrite = await this.FlashWritePacket(theFileStream, bufferSize, cancelSource);
-                                if (confrimWrite.GetType() == typeof(FlashErrorMessage))
+                                ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, bufferSize, cancelSource);
+                                if (confirmWrite.GetType() == typeof(FlashErrorMessage))
                                 {
                                     usbPort.m_zbdev.zPort.Rts = 0;
                                     throw new Exception();
@@ -242,10 +242,10 @@ namespace NCS36510
                         {
 
                             await this.setValueIncrement(3);
-                            ADataSet confrimWrite = await this.FlashWritePacket(theFileStream, bufferSize, cancelSource);
+                            ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, bufferSize, cancelSource);
                             // As in the full page loop, an error reply drops RTS and ends the
                             // flashing.
-                            if (confrimWrite.GetType() == typeof(FlashErrorMessage))
+                            if (confirmWrite.GetType() == typeof(FlashErrorMessage))
                             {
                                 usbPort.m_zbdev.zPort.Rts = 0;
                                 throw new Exception();
@@ -258,13 +258,13 @@ namespace NCS36510
                         // is the final short packet. Using the example numbers, 5000 - 4992 = 8.
                         if (theFileStream.Length - read > 0)
                         {
-                            ADataSet confrimWrite = await this.FlashWritePacket(theFileStream, (int)(theFileStream.Length - read), cancelSource);
-                            if (confrimWrite.GetType() == typeof(FlashErrorMessage))
+                            ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, (int)(theFileStream.Length - read), cancelSource);
+                            if (confirmWrite.GetType() == typeof(FlashErrorMessage))
                             {
                                 usbPort.m_zbdev.zPort.Rts = 0;
                                 throw new Exception();
                             }
-                            if (confrimWrite.GetType() == typeof(FlashWriteConfirmSuccess))
+                            if (confirmWrite.GetType() == typeof(FlashWriteConfirmSuccess))
                                 usbPort.m_zbdev.zPort.Rts = 0;
                         }
                     }
@@ -314,7 +314,7 @@ namespace NCS36510
         private async void enableTestModeAsync(object sender, EventArgs e)
         {
             string value;
-            if (osscilator == "KHz")
+            if (oscillator == "KHz")
             {
                 Task trimTask = await getUserTrim("1");
                 while (trimTask.Status != TaskStatus.RanToCompletion) ;
@@ -331,7 +331,7 @@ namespace NCS36510
                 usbPort.fenable32KHzTestMode();
 
             }
-            else if (osscilator == "MHz")
+            else if (oscillator == "MHz")
             {
                 Task trimTask = await getUserTrim("2");
                 while (trimTask.Status != TaskStatus.RanToCompletion) ;
@@ -343,7 +343,7 @@ namespace NCS36510
                 usbPort.fenable32MHzTestMode();
             }
             // The trim controls are enabled and every other tab is locked no matter which
-            // oscillator was chosen, including when osscilator matches neither value.
+            // oscillator was chosen, including when oscillator matches neither value.
             this.trimValueTM.Enabled = true;
             this.setValueTM.Enabled = true;
             this.disableTrimTM.Enabled = true;

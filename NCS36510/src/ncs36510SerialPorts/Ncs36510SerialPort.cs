@@ -316,7 +316,7 @@ namespace ncs36510SerialPorts {
                         m_zbdev.zPort.Close();
                 }
                 //if the port selected wasn't coorect try to find the correct port from the available ports on the computer
-                foreach (string portName in listAvaialablePorts()) {
+                foreach (string portName in listAvailablePorts()) {
                     if (findMacPort(portName, checkForForcedDll)) {
                         macPortName = portName;
                         return true;
@@ -681,7 +681,7 @@ namespace ncs36510SerialPorts {
         }
 
         // this function returns all the available ports on the computer
-        public string[] listAvaialablePorts() {
+        public string[] listAvailablePorts() {
             return SerialPort.GetPortNames();
         }
 
