@@ -40,7 +40,7 @@ namespace Program.Tests
 
                 // The set reports the board's answer in a message box.
                 trims.SelectedIndex = chosen;
-                window.Click("OscilatorsTM_Click");
+                window.Click("setValueTM_Click");
                 window.Pump(() => window.Boxes.Count > 0);
 
                 window.Click("disableTrimTM_Click");

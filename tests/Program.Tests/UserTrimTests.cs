@@ -48,7 +48,7 @@ namespace Program.Tests
             string[] names = { "macAddressValueUT", "kExtCrystalValueUT", "mExtCrystalValueUT", "rssiOffsetValueUT", "txTuneValueUT" };
             string[] shown = null;
 
-            Click(() => { }, "TuningParasTM_Click", () =>
+            Click(() => { }, "readTrimsUT_Click", () =>
             {
                 shown = names.Select(name => window.Field<TextBox>(name).Text).ToArray();
                 return shown[4] != "";
@@ -65,7 +65,7 @@ namespace Program.Tests
             {
                 TextBox mac = window.Field<TextBox>("macAddressValueUT");
                 TextBox txTune = window.Field<TextBox>("txTuneValueUT");
-                window.Click("TuningParasTM_Click");
+                window.Click("readTrimsUT_Click");
                 window.Pump(() => txTune.Text != "");
                 mac.Text = txTune.Text = "";
 
@@ -75,7 +75,7 @@ namespace Program.Tests
                     // The MAC address read waits 5 s; the board answers both reads after 6 s.
                     using (new System.Threading.Timer(state => board.Signal("CONT"), null, 6000, Timeout.Infinite))
                     {
-                        window.Click("TuningParasTM_Click");
+                        window.Click("readTrimsUT_Click");
                         window.Pump(() => txTune.Text != "");
                     }
                 }

@@ -364,7 +364,7 @@ namespace NCS36510
             this.readTrimsUT.Name = "readTrimsUT";
             this.readTrimsUT.Size = new System.Drawing.Size(120, 23);
             this.readTrimsUT.Text = "Read trims";
-            this.readTrimsUT.Click += new System.EventHandler(this.TuningParasTM_Click);
+            this.readTrimsUT.Click += new System.EventHandler(this.readTrimsUT_Click);
             // 
             // autoTrimUT
             // 
@@ -413,7 +413,7 @@ namespace NCS36510
             this.setValueTM.Size = new System.Drawing.Size(120, 23);
             this.setValueTM.Text = "Set trim";
             this.setValueTM.Enabled = false;
-            this.setValueTM.Click += new System.EventHandler(this.OscilatorsTM_Click);
+            this.setValueTM.Click += new System.EventHandler(this.setValueTM_Click);
             // 
             // disableTrimTM
             // 

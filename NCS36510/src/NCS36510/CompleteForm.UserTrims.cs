@@ -10,7 +10,7 @@ namespace NCS36510
 {
     public partial class CompleteForm : Form
     {
-        private async void OscilatorsTM_Click(object sender, EventArgs e)
+        private async void setValueTM_Click(object sender, EventArgs e)
         {
             if (oscillator == "KHz")
             {
@@ -36,7 +36,7 @@ namespace NCS36510
             }
         }
 
-        private async void TuningParasTM_Click(object sender, EventArgs e)
+        private async void readTrimsUT_Click(object sender, EventArgs e)
         {
             Task macAddressTask = await getUserTrim("0");
             while (macAddressTask.Status != TaskStatus.RanToCompletion)

@@ -31,7 +31,7 @@ namespace NCS36510
         /// </summary>
         private async Task setFibCommand()
         {
-            var cancelSource = usbPort.m_cTokenSrc.Token;
+            var token = usbPort.m_cTokenSrc.Token;
             // The all-ones start values are never sent, because a parse failure returns before the
             // request is built.
             uint baseAddress_value = 0xFFFFFFFF;
@@ -64,10 +64,10 @@ namespace NCS36510
             usbPort.m_zbdev.zPort.NewOperation();
             try
             {
-                await usbPort.m_zbdev.zPort.SendAsync(fibWriteRequest, cancelSource);
+                await usbPort.m_zbdev.zPort.SendAsync(fibWriteRequest, token);
                 // Only the confirm type is awaited, within 1000 ms. A timeout is logged;
                 // cancellation is swallowed silently.
-                await usbPort.m_zbdev.zPort.ReceiveAsync(1000, typeof(FlashFibWriteConfirm), false, cancelSource);
+                await usbPort.m_zbdev.zPort.ReceiveAsync(1000, typeof(FlashFibWriteConfirm), false, token);
             }
             catch (TimeoutException e)
             {
@@ -97,7 +97,7 @@ namespace NCS36510
         public async Task flashFile()
         {
 
-            var cancelSource = usbPort.m_cTokenSrc.Token;
+            var token = usbPort.m_cTokenSrc.Token;
             int bufferSize = 64;
             int read = 0;
             int max = 0;
@@ -171,7 +171,7 @@ namespace NCS36510
 
                         try
                         {
-                            await usbPort.m_zbdev.zPort.SendAsync(headerPacket, cancelSource);
+                            await usbPort.m_zbdev.zPort.SendAsync(headerPacket, token);
                         }
                         catch (Exception e)
                         {
@@ -184,7 +184,7 @@ namespace NCS36510
                         }
                         try
                         {
-                            await usbPort.m_zbdev.zPort.ReceiveAsync(10000, typeof(FlashHeaderSetConfirm), false, cancelSource);
+                            await usbPort.m_zbdev.zPort.ReceiveAsync(10000, typeof(FlashHeaderSetConfirm), false, token);
                             // Each page is sent as m_FlashPageSize / bufferSize packets of 64
                             // bytes, so any remainder of the page size below 64 is never sent in
                             // this loop.
@@ -192,7 +192,7 @@ namespace NCS36510
                             while (max-- > 0)
                             {
 
-                                ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, bufferSize, cancelSource);
+                                ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, bufferSize, token);
                                 if (confirmWrite.GetType() == typeof(FlashErrorMessage))
                                 {
                                     usbPort.m_zbdev.zPort.Rts = 0;
@@ -229,11 +229,11 @@ namespace NCS36510
                     usbPort.m_zbdev.zPort.NewOperation();
                     // This send sits outside the inner try, so a failure here is handled by the
                     // outer catch, which shows the same message and closes the program.
-                    await usbPort.m_zbdev.zPort.SendAsync(headerPacket2, cancelSource);
+                    await usbPort.m_zbdev.zPort.SendAsync(headerPacket2, token);
 
                     try
                     {
-                        await usbPort.m_zbdev.zPort.ReceiveAsync(10000, typeof(FlashHeaderSetConfirm), false, cancelSource);
+                        await usbPort.m_zbdev.zPort.ReceiveAsync(10000, typeof(FlashHeaderSetConfirm), false, token);
                         // The leftover bytes go out in whole 64 byte packets first. With 904
                         // leftover bytes that is 14 packets (896 bytes), leaving 8 for the short
                         // packet below.
@@ -242,7 +242,7 @@ namespace NCS36510
                         {
 
                             await this.setValueIncrement(3);
-                            ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, bufferSize, cancelSource);
+                            ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, bufferSize, token);
                             // As in the full page loop, an error reply drops RTS and ends the
                             // flashing.
                             if (confirmWrite.GetType() == typeof(FlashErrorMessage))
@@ -258,7 +258,7 @@ namespace NCS36510
                         // is the final short packet. Using the example numbers, 5000 - 4992 = 8.
                         if (theFileStream.Length - read > 0)
                         {
-                            ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, (int)(theFileStream.Length - read), cancelSource);
+                            ADataSet confirmWrite = await this.FlashWritePacket(theFileStream, (int)(theFileStream.Length - read), token);
                             if (confirmWrite.GetType() == typeof(FlashErrorMessage))
                             {
                                 usbPort.m_zbdev.zPort.Rts = 0;

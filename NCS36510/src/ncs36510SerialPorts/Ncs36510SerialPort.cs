@@ -421,10 +421,10 @@ namespace ncs36510SerialPorts {
 
         // this function resets the board 
         public async Task<Task> Reset() {
-            return await Task.Factory.StartNew(() => ba());
+            return await Task.Factory.StartNew(() => resetBoard());
         }
 
-        async Task ba() {
+        async Task resetBoard() {
             CancellationToken token = m_cTokenSrc.Token;
 
             m_zbdev.zPort.NewOperation();
