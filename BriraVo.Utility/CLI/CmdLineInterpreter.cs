@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BriraVo.Utility.Logging;
 
 namespace BriraVo.Utility.CLI
 {

@@ -1,12 +1,9 @@
-using BriraVo.ZIGBEE;
-using BriraVo.Equipment;
 using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Threading.Tasks;
 using BriraVo.Communication;
 using static BriraVo.ZIGBEE.ProtocolHdlc;
-using BriraVo.Utility.Logging;
 using System.Globalization;
 
 namespace NCS36510
