@@ -14,7 +14,7 @@ namespace NCS36510
         {
             if (oscillator == "KHz")
             {
-                userTrimTypeSend = 1.ToString();
+                userTrimTypeSend = "1";
                 // Takes the characters at index 2 and 3 of the selected item and pads them to
                 // eight digits, so "AB12" becomes "00000012".
                 userTrimValueSend = "000000" + trimValueTM.SelectedItem.ToString().Substring(2, 2);
@@ -26,7 +26,7 @@ namespace NCS36510
             }
             else if (oscillator == "MHz")
             {
-                userTrimTypeSend = 2.ToString();
+                userTrimTypeSend = "2";
                 userTrimValueSend = "000000" + trimValueTM.SelectedItem.ToString().Substring(2, 2);
                 Task mHzTask = await setUserTrimMain();
                 while (mHzTask.Status != TaskStatus.RanToCompletion)
@@ -130,7 +130,7 @@ namespace NCS36510
             // step between them, and two steps follow at the end.
             incrementUserTrimPrompt();
             Thread.Sleep(1000);
-            userTrimTypeSend = 1.ToString();
+            userTrimTypeSend = "1";
             userTrimValueSend = _32K;
             // Each write waits for the previous one to finish, because all of them share
             // userTrimTypeSend and userTrimValueSend.
@@ -140,7 +140,7 @@ namespace NCS36510
             }
             incrementUserTrimPrompt();
             Thread.Sleep(1000);
-            userTrimTypeSend = 2.ToString();
+            userTrimTypeSend = "2";
             userTrimValueSend = _32M;
             setTask = await setUserTrimMain();
             while (setTask.Status != TaskStatus.RanToCompletion)
@@ -148,14 +148,14 @@ namespace NCS36510
             }
             incrementUserTrimPrompt();
             Thread.Sleep(1000);
-            userTrimTypeSend = 3.ToString();
+            userTrimTypeSend = "3";
             userTrimValueSend = rssi;
             setTask = await setUserTrimMain();
             while (setTask.Status != TaskStatus.RanToCompletion)
             {
             }
             Thread.Sleep(1000);
-            userTrimTypeSend = 4.ToString();
+            userTrimTypeSend = "4";
             userTrimValueSend = txTune;
             setTask = await setUserTrimMain();
             while (setTask.Status != TaskStatus.RanToCompletion)
@@ -169,7 +169,7 @@ namespace NCS36510
 
         private async void setUserTrim_Click(object sender, EventArgs e)
         {
-            userTrimTypeSend = 0.ToString();
+            userTrimTypeSend = "0";
             userTrimValueSend = macAddressValueUT.Text;
             // The write is sent only if this check leaves valid set to true.
             checkUserTrimValueSendValid(0);
@@ -185,7 +185,7 @@ namespace NCS36510
 
         private async void kExtCrystalSetUT_Click(object sender, EventArgs e)
         {
-            userTrimTypeSend = 1.ToString();
+            userTrimTypeSend = "1";
             userTrimValueSend = kExtCrystalValueUT.Text;
             checkUserTrimValueSendValid(1);
             if (valid)
