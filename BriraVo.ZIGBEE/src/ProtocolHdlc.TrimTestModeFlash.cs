@@ -1,11 +1,13 @@
 using System;
 using System.Runtime.InteropServices;
+using BriraVo.Communication;
+using BriraVo.Communication.Parse.HDLC;
 
 namespace BriraVo.ZIGBEE
 {
-    public partial class ProtocolHdlc : Communication.Parse.HDLC.AHdlcProtocol
+    public partial class ProtocolHdlc : AHdlcProtocol
     {
-        public partial class disable32KHzTestMode : Communication.ADataSet, ITestMessage
+        public partial class disable32KHzTestMode : ADataSet, ITestMessage
         {
             public override string ToString()
             {
@@ -37,7 +39,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class disable32KHzTestModeConfirm : Communication.ADataSet, ITestMessage
+        public class disable32KHzTestModeConfirm : ADataSet, ITestMessage
         {
             private Container m_container;
             public TestHeader Header { get { return m_container; } }
@@ -85,7 +87,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class set32MHzTrimTestMode : Communication.ADataSet, ITestMessage
+        public class set32MHzTrimTestMode : ADataSet, ITestMessage
         {
             private Container m_container;
             public TestHeader Header { get { return m_container; } }
@@ -153,7 +155,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class set32MHzTrimTestModeConfirm : Communication.ADataSet, ITestMessage
+        public class set32MHzTrimTestModeConfirm : ADataSet, ITestMessage
         {
             private Container m_container;
             public TestHeader Header { get { return m_container; } }
@@ -221,7 +223,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class set32KHzTrimTestMode : Communication.ADataSet, ITestMessage
+        public class set32KHzTrimTestMode : ADataSet, ITestMessage
         {
             private Container m_container;
             public TestHeader Header { get { return m_container; } }
@@ -285,7 +287,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class set32KHzTrimTestModeConfirm : Communication.ADataSet, ITestMessage
+        public class set32KHzTrimTestModeConfirm : ADataSet, ITestMessage
         {
             private Container m_container;
             public TestHeader Header { get { return m_container; } }
@@ -370,7 +372,7 @@ namespace BriraVo.ZIGBEE
         #endregion
 
         [Serializable()]
-        public class FlashHeaderSetRequest : Communication.ADataSet, IFlashMessage
+        public class FlashHeaderSetRequest : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -439,7 +441,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashHeaderSetConfirm : Communication.ADataSet, IFlashMessage
+        public class FlashHeaderSetConfirm : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -492,7 +494,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashPageEraseRequest : Communication.ADataSet, IFlashMessage
+        public class FlashPageEraseRequest : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -553,7 +555,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashPageEraseConfirm : Communication.ADataSet, IFlashMessage
+        public class FlashPageEraseConfirm : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -602,7 +604,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashMassEraseRequest : Communication.ADataSet, IFlashMessage
+        public class FlashMassEraseRequest : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -664,7 +666,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashMassEraseConfirm : Communication.ADataSet, IFlashMessage
+        public class FlashMassEraseConfirm : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -712,7 +714,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashCancelRequest : Communication.ADataSet, IFlashMessage
+        public class FlashCancelRequest : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -762,7 +764,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashCancelConfirm : Communication.ADataSet, IFlashMessage
+        public class FlashCancelConfirm : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -810,7 +812,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashBootRequest : Communication.ADataSet, IFlashMessage
+        public class FlashBootRequest : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -870,7 +872,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public class FlashBootConfirm : Communication.ADataSet, IFlashMessage
+        public class FlashBootConfirm : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
@@ -917,7 +919,7 @@ namespace BriraVo.ZIGBEE
         }
 
         [Serializable()]
-        public partial class FlashWriteRequest : Communication.ADataSet, IFlashMessage
+        public partial class FlashWriteRequest : ADataSet, IFlashMessage
         {
             private Container m_container;
             public FlashHeader Header { get { return m_container; } }
