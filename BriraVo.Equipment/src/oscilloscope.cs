@@ -52,21 +52,21 @@ namespace BriraVo.Equipment
             protected double[] ParseCSString(string datastring)
             {
                 string[] arr = datastring.Split(',');
-                double[] dd = new double[arr.Length];
+                double[] values = new double[arr.Length];
                 for (int i = 0; i < arr.Length; ++i)
                 {
                     if (arr[i].Trim() != "")
-                        dd[i] = Convert.ToDouble(arr[i]);
+                        values[i] = Convert.ToDouble(arr[i]);
 
                     else
                     {
-                        double[] cc = new double[i];
-                        Array.Copy(dd, cc, i);
-                        return cc;
+                        double[] beforeBlank = new double[i];
+                        Array.Copy(values, beforeBlank, i);
+                        return beforeBlank;
                     }
                 }
 
-                return dd;
+                return values;
             }
         }
     }
