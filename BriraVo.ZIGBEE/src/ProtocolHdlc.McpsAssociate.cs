@@ -422,16 +422,16 @@ namespace BriraVo.ZIGBEE
         // first 36 bytes are the header and fixed fields, and a 50-byte frame leaves 14 bytes of
         // MSDU.
         int MSDU_OFFSET = Marshal.SizeOf(typeof(DataContainer)) - SduLength;
-        byte[] macDataContainer = new byte[MSDU_OFFSET];
+        byte[] headerBytes = new byte[MSDU_OFFSET];
         // Only the fixed-size prefix is handed to FixedPartToStruct, which leaves the Msdu field to
         // the lines below. A frame shorter than MSDU_OFFSET makes Array.Copy throw.
-        Array.Copy(rawData, macDataContainer, macDataContainer.Length);
-        m_dataContainer = FixedPartToStruct<DataContainer>(macDataContainer);
+        Array.Copy(rawData, headerBytes, headerBytes.Length);
+        m_dataContainer = FixedPartToStruct<DataContainer>(headerBytes);
 
         // Whatever follows the fixed part is taken as the MSDU, whatever MsduLength says. A frame
         // exactly MSDU_OFFSET long gives an empty array, not null.
-        Data.Msdu = new byte[rawData.Length - macDataContainer.Length];
-        Array.Copy(rawData, macDataContainer.Length, Data.Msdu, 0, rawData.Length - macDataContainer.Length);
+        Data.Msdu = new byte[rawData.Length - headerBytes.Length];
+        Array.Copy(rawData, headerBytes.Length, Data.Msdu, 0, rawData.Length - headerBytes.Length);
       }
 
       public override byte[] StructToBytes()
